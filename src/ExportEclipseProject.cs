@@ -1,0 +1,7 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Empty component with no behavior.
+/// </summary>
+public class ExportEclipseProject : MonoBehaviour {}

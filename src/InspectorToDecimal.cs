@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker attribute with no data of its own.
+/// </summary>
+public class InspectorToDecimal : PropertyAttribute {
+}
