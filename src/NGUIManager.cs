@@ -193,6 +193,7 @@ public class NGUIManager : Singleton<NGUIManager> {
 		toolB.TextDisp(TextNo);
 		TextCollider.SetActive(true);
 	}
+	public void TextDisp(int TextNo, int CharaNo){ TextDisp(TextNo, CharaNo, 0); }
 	public void TextDisp(int TextNo, int CharaNo, int FaceNo){
 		toolB.TextDisp(TextNo, CharaNo, FaceNo);
 		TextCollider.SetActive(true);
