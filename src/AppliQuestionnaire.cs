@@ -38,13 +38,13 @@ public class AppliQuestionnaire : QuestionnaireBase {
 		var _sex = _data[0].Split(',');
 		var _age = _data[1].Split(',');
 		var sex = 0;var age = 0;
-		// Loops over the sex list length, so the age list must be at least that long or indexing
-		// throws.
 		for(int i=0; i<_sex.Length;++i) {
 			if(_sex[i] == "1") {
 				// The answer is the 1-based index of the last box set; none gives 0.
 				sex = i+1;
 			}
+		}
+		for(int i=0; i<_age.Length;++i) {
 			if(_age[i] == "1") {
 				age = i+1;
 			}
