@@ -278,7 +278,6 @@ namespace UnityEngine
 		public readonly string url;
 		public readonly WWWForm form;
 		public WWW(string u, WWWForm f) { url = u; form = f; Requests.Add(this); }
-		public bool isDone { get { return true; } }
 		public static string EscapeURL(string s) { return System.Net.WebUtility.UrlEncode(s); }
 		public void Dispose() {}
 	}
