@@ -76,7 +76,6 @@ public class GM_St15 : GM_Base {
 		yield return new WaitForSeconds( 0.5f );
 		Egg.enabled = false;
 		Singleton<NGUIManager>.Instance.ItemGet( "item_fryingpan_egg_s" );
-		Singleton<NGUIManager>.Instance.TextDisp( 1, 0, 0 );
 		toolB.TextCloseBtn.GetComponent<Collider2D>().enabled = true;
 		Singleton<NGUIManager>.Instance.TextDisp( 214, 1, 0 );
 	}
