@@ -7,7 +7,7 @@ public class St10Tests
 	static void Scene(GM_Base g)
 	{
 		var items = new[] { Room.Gimmick("Item0", "PCTableUp"), Room.Gimmick("Item1", "TvBoardUp"), Room.Gimmick("Item2", "KitchenReizokoUp") };
-		foreach(var i in items) St6Tests.Hidden(i);
+		foreach(var i in items) Stage.Off(i);
 		foreach(var c in new[] { "ReizokoTop", "ReizokoBottom" }) Room.Get(c).GetComponent<Collider2D>().enabled = false;
 		var remote = new[] { Room.ItemGimmick("Rimokon0", "item_rimokon_s"), Room.ItemGimmick("Rimokon1", "item_rimokon_s") };
 		remote[1].SetActive(false);
@@ -17,14 +17,14 @@ public class St10Tests
 		rpg.transform.localScale = new Vector3(0, 0, 1);
 		var brave = Room.Obj("Brave", rpg.transform, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
 		brave.transform.localPosition = new Vector3(-1.46f, 1.2f, 0);
-		g.Set("Shine", St6Tests.Objs<Animation>("Shine", 3)).Set("Item", items.Select(i => i.GetComponent<SpriteRenderer>()).ToArray())
+		g.Set("Shine", Stage.Objs<Animation>("Shine", 3)).Set("Item", items.Select(i => i.GetComponent<SpriteRenderer>()).ToArray())
 			.Set("RimokonObj", remote).Set("TvHint", Room.Get("TvHint")).Set("TvHintColloder", Room.Stage("TvHintColloder"))
 			.Set("TenkeyBtn", "LTRB".Select(c => Room.Gimmick("MonitorBtn" + c, "BathMonitorUp").GetComponent<SpriteRenderer>()).ToArray())
-			.Set("Password", St6Tests.Objs<SpriteRenderer>("Password", 1)[0]).Set("Open", St6Tests.Objs<SpriteRenderer>("Open", 1)[0])
-			.Set("RPG", rpg).Set("Brave", brave).Set("Excel", St6Tests.Objs<SpriteRenderer>("Excel", 1)[0]);
+			.Set("Password", Stage.Objs<SpriteRenderer>("Password", 1)[0]).Set("Open", Stage.Objs<SpriteRenderer>("Open", 1)[0])
+			.Set("RPG", rpg).Set("Brave", brave).Set("Excel", Stage.Objs<SpriteRenderer>("Excel", 1)[0]);
 	}
 
-	static void Load() { Assert.Equal(new[] { 176, 177 }, St1Tests.Intro<GM_St10>(10, Scene, 177)); }
+	static void Load() { Assert.Equal(new[] { 176, 177 }, Stage.Intro<GM_St10>(10, Scene, 177)); }
 
 	static void Keys(string order, float wait = 0) { foreach(var c in order) { Room.Tap("MonitorBtn" + c); Room.Run(wait); } }
 	static Vector3 Brave { get { return Room.Get("Brave").transform.localPosition; } }
@@ -36,32 +36,32 @@ public class St10Tests
 		Room.Tap("PCTable");
 		Room.Tap("PCTableClose");
 		Room.Tap("Item0");
-		St1Tests.Shown(179, 2);
+		Stage.Shown(179, 2);
 		Room.Tap("TvBoard");
 		Room.Tap("TvBoardBottomClose");
 		Room.Tap("Item1");
-		St1Tests.Shown(178, 1);
+		Stage.Shown(178, 1);
 		Room.Slot(0);
 		Room.Slot(0);
 		Room.Tap("Rimokon0");
 		Assert.Equal(180, Room.ToolB.OldTextNo);
 		Room.Tap("Battery");
 		Assert.False(Room.ToolT.ItemBox[1].enabled);
-		St1Tests.Shown(183, 2);
+		Stage.Shown(183, 2);
 		Room.Slot(0);
 		Room.Tap("TvHintColloder");
 		Room.Run(0.3f);
 		Assert.True(Room.Get("TvHint").GetComponent<Collider2D>().enabled);
-		St1Tests.Shown(181, 0);
+		Stage.Shown(181, 0);
 
 		Room.Tap("BathMonitor");
 		Keys("BTLL");
-		St6Tests.Said(131, 133);
+		Stage.Said(131, 133);
 		Room.Run(0.9f);
 		Assert.Equal(1f, Room.Get("RPG").transform.localScale.x);
 		Keys("BBBRBRTRRB", 0.6f);
 		Assert.Equal(1.46f, Brave.x, 3);
-		St6Tests.Said(131, 133);
+		Stage.Said(131, 133);
 		Room.Run(1.2f);
 		Room.Dismiss();
 		Room.Tap("KitchenReizoko");
@@ -69,8 +69,8 @@ public class St10Tests
 		Room.Tap("ReizokoTop");
 		Room.Tap("Item2");
 		Assert.Equal("item_sponge_s", Room.ToolT.ItemBox[1].spriteName);
-		St1Tests.Shown(182, 0);
-		St1Tests.Clear(10);
+		Stage.Shown(182, 0);
+		Stage.Clear(10);
 	}
 
 	[Fact]
@@ -78,7 +78,7 @@ public class St10Tests
 	{
 		Load();
 		Room.Tap("KitchenReizoko");
-		St6Tests.Said(184, 186);
+		Stage.Said(184, 186);
 		Room.Dismiss();
 		Room.Tap("PCTable");
 		Room.Tap("PCTableClose");
@@ -91,25 +91,25 @@ public class St10Tests
 		Room.Tap("Rimokon0");
 		Room.Tap("Rimokon1");
 		Assert.True(Room.Get("Rimokon0").activeSelf);
-		St1Tests.Shown(179, 2);
+		Stage.Shown(179, 2);
 
 		Room.Tap("BathMonitor");
 		Keys("BTLR");
-		St6Tests.Said(128, 130);
+		Stage.Said(128, 130);
 		Keys("B");
-		St6Tests.Said(134, 134);
+		Stage.Said(134, 134);
 		Keys("TLL");
 		Room.Run(0.9f);
 		Keys("BB");
 		Room.Run(0.6f);
 		Assert.Equal(0.7f, Brave.y, 3);
 		Keys("L", 0.6f);
-		St6Tests.Said(128, 130);
+		Stage.Said(128, 130);
 		Room.Run(0.9f);
 		Assert.Equal(new Vector3(-1.46f, 1.2f, 0), Brave);
-		St6Tests.Said(134, 134);
+		Stage.Said(134, 134);
 		Keys("BBBRBRTRRT", 0.6f);
-		St6Tests.Said(128, 130);
+		Stage.Said(128, 130);
 		Room.Run(0.9f);
 		Assert.Equal(1.2f, Brave.y, 3);
 		Assert.False(Room.Get("ReizokoTop").GetComponent<Collider2D>().enabled);

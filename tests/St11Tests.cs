@@ -4,33 +4,26 @@ using Xunit;
 
 public class St11Tests
 {
-	internal static Sprite[] Digits = Enumerable.Range(0, 10).Select(i => new Sprite("tenkey" + i)).ToArray();
 
-	/// <summary>The three dials (TenkeyBtn0-2, TenkeyNo0-2) in the close-up view, and the digit sprites.</summary>
-	internal static GM_Base Dials(GM_Base g, string view)
-	{
-		return g.Set("TenkeyBtn", Enumerable.Range(0, 3).Select(i => Room.Gimmick("TenkeyBtn" + i, view)).ToArray())
-			.Set("TenkeyNo", St6Tests.Objs<SpriteRenderer>("TenkeyNo", 3, Room.View(view).transform)).Set("TenkeySprite", Digits);
-	}
 
 	static void Scene(GM_Base g)
 	{
 		var items = new[] { Room.Gimmick("Item0", "EntranceShelfUp"), Room.Gimmick("Item1", "EntrancePostUp"), Room.Gimmick("Item2", "TvShelfUp") };
-		St6Tests.Hidden(items[1]);
-		St6Tests.Hidden(items[2]);
+		Stage.Off(items[1]);
+		Stage.Off(items[2]);
 		Room.ItemGimmick("Memo0", "item_st11memo0_s");
 		Room.ItemGimmick("Memo1", "item_st11memo1_s");
 		Room.ItemView("item_st11memo2_s");
 		Room.ItemView("item_recipe_s");
 		var mask = Room.Obj("Mask", null, typeof(MeshRenderer));
 		mask.GetComponent<MeshRenderer>().enabled = false;
-		Dials(g, "TvShelfUp").Set("Shine", St6Tests.Objs<Animation>("Shine", 3)).Set("Mask", mask)
+		Stage.Dials(g, "TvShelfUp").Set("Shine", Stage.Objs<Animation>("Shine", 3)).Set("Mask", mask)
 			.Set("Item", items.Select(i => i.GetComponent<SpriteRenderer>()).ToArray());
 	}
 
 	static void Load()
 	{
-		Assert.Equal(new[] { 187, 188 }, St1Tests.Intro<GM_St11>(11, Scene, 188));
+		Assert.Equal(new[] { 187, 188 }, Stage.Intro<GM_St11>(11, Scene, 188));
 		Assert.True(Room.ToolB.LeftBtn.GetComponent<Collider2D>().enabled && Room.ToolB.RightBtn.GetComponent<UISprite>().enabled);
 		Room.Tap("TvShelf");
 		Assert.Equal(134, Room.ToolB.OldTextNo);
@@ -40,21 +33,21 @@ public class St11Tests
 	public void DialsAt826OpenTheShelfAndTheRecipeClearsTheStage()
 	{
 		Load();
-		St6Tests.Press("TenkeyBtn2", 16);
-		St6Tests.Press("TenkeyBtn0", 8);
-		St6Tests.Press("TenkeyBtn1", 1);
+		Stage.Press("TenkeyBtn2", 16);
+		Stage.Press("TenkeyBtn0", 8);
+		Stage.Press("TenkeyBtn1", 1);
 		Assert.Equal(134, Room.ToolB.OldTextNo);
-		St6Tests.Press("TenkeyBtn1", 1);
-		Assert.Equal(Digits[6], Room.Get("TenkeyNo2").GetComponent<SpriteRenderer>().sprite);
-		St6Tests.Said(131, 133);
+		Stage.Press("TenkeyBtn1", 1);
+		Assert.Equal(Stage.DialDigits[6], Room.Get("TenkeyNo2").GetComponent<SpriteRenderer>().sprite);
+		Stage.Said(131, 133);
 		Assert.False(Room.CloseText());
 		Room.Run(0.6f);
 		Assert.False(Room.Get("TenkeyBtn0").activeSelf || Room.Get("TvShlefBottomColse").activeSelf);
 		Assert.True(Room.Get("TvShlefBottomOpen").activeSelf && Room.Get("Mask").GetComponent<MeshRenderer>().enabled);
 		Room.Tap("Item2");
 		Assert.Equal("item_recipe_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Shown(191, 1);
-		St1Tests.Clear(11);
+		Stage.Shown(191, 1);
+		Stage.Clear(11);
 	}
 
 	[Fact]
@@ -65,16 +58,16 @@ public class St11Tests
 		Assert.False(Room.ToolT.ItemBox[0].enabled);
 		Room.Dismiss();
 		Room.Tap("Neet");
-		St1Tests.Shown(187, 3);
-		St1Tests.Shown(188, 3);
+		Stage.Shown(187, 3);
+		Stage.Shown(188, 3);
 		Room.Tap("EntranceShelf");
 		Room.Tap("Item0");
-		St1Tests.Shown(189, 2);
+		Stage.Shown(189, 2);
 		Room.Tap("EntrancePost");
 		Room.Tap("PostCover");
 		Room.Tap("Item1");
 		Assert.Equal("item_st11memo1_s", Room.ToolT.ItemBox[1].spriteName);
-		St1Tests.Shown(189, 2);
+		Stage.Shown(189, 2);
 		Room.Slot(0);
 		Room.Slot(0);
 		Room.Tap("Memo0");
@@ -83,16 +76,16 @@ public class St11Tests
 		Room.Tap("Memo0");
 		Assert.Equal("item_st11memo2_s", Room.ToolT.ItemBox[0].spriteName);
 		Assert.False(Room.ToolT.ItemBox[1].enabled);
-		St1Tests.Shown(190, 0);
+		Stage.Shown(190, 0);
 
 		Room.Tap("TvShelf");
-		St6Tests.Press("TenkeyBtn0", 8);
-		St6Tests.Press("TenkeyBtn1", 2);
-		St6Tests.Press("TenkeyBtn2", 6);
+		Stage.Press("TenkeyBtn0", 8);
+		Stage.Press("TenkeyBtn1", 2);
+		Stage.Press("TenkeyBtn2", 6);
 		Room.Run(0.6f);
 		Room.Dismiss();
 		Room.Tap("TvShelf");
-		St6Tests.Said(131, 133);
+		Stage.Said(131, 133);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 }

@@ -11,7 +11,7 @@ public class St12Tests
 		magnet.SetActive(false);
 		Room.ItemView("item_magnet_s");
 		Room.ItemView("item_st12_box_open_s");
-		St11Tests.Dials(g, "KitchenReizokoUp").Set("Shine", St6Tests.Objs<Animation>("Shine", 1))
+		Stage.Dials(g, "KitchenReizokoUp").Set("Shine", Stage.Objs<Animation>("Shine", 1))
 			.Set("Item", new[] { Room.Gimmick("Item0", "ToiletShelf0Up").GetComponent<SpriteRenderer>(), Room.Gimmick("Item1", "KitchenShelf1Up").GetComponent<SpriteRenderer>() })
 			.Set("BoxCloseObj", Room.ItemGimmick("BoxClose", "item_st12_box_close_s")).Set("BoxMagnetObj", magnet)
 			.Set("Egg", egg.GetComponent<SpriteRenderer>());
@@ -19,7 +19,7 @@ public class St12Tests
 
 	static void Load()
 	{
-		Assert.Equal(new[] { 192, 193 }, St1Tests.Intro<GM_St12>(12, Scene, 193));
+		Assert.Equal(new[] { 192, 193 }, Stage.Intro<GM_St12>(12, Scene, 193));
 		Assert.True(Room.ToolB.LeftBtn.GetComponent<Collider2D>().enabled && Room.ToolB.RightBtn.GetComponent<UISprite>().enabled);
 	}
 
@@ -28,20 +28,20 @@ public class St12Tests
 	{
 		Load();
 		Room.Tap("KitchenReizoko");
-		St6Tests.Said(105, 107);
-		St6Tests.Press("TenkeyBtn0", 6);
-		St6Tests.Press("TenkeyBtn1", 5);
-		St6Tests.Press("TenkeyBtn2", 1);
-		St6Tests.Said(105, 107);
-		St6Tests.Press("TenkeyBtn2", 1);
-		St6Tests.Said(131, 133);
+		Stage.Said(105, 107);
+		Stage.Press("TenkeyBtn0", 6);
+		Stage.Press("TenkeyBtn1", 5);
+		Stage.Press("TenkeyBtn2", 1);
+		Stage.Said(105, 107);
+		Stage.Press("TenkeyBtn2", 1);
+		Stage.Said(131, 133);
 		Assert.False(Room.CloseText());
 		Room.Run(0.6f);
 		Assert.False(Room.Get("TenkeyBtn0").activeSelf || Room.Get("ReizokoBottom").GetComponent<SpriteRenderer>().enabled);
 		Assert.True(Room.Get("Egg").GetComponent<SpriteRenderer>().enabled);
 		Assert.False(Room.ToolT.UseItemBox[0].GetComponent<Collider2D>().enabled);
-		St1Tests.Shown(197, 0);
-		St1Tests.Clear(12);
+		Stage.Shown(197, 0);
+		Stage.Clear(12);
 	}
 
 	[Fact]
@@ -51,11 +51,11 @@ public class St12Tests
 		Room.Tap("ToiletShelf0");
 		Room.Tap("Item0");
 		Assert.Equal("item_st12_box_close_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Shown(194, 2);
+		Stage.Shown(194, 2);
 		Room.Tap("KitchenShelf1");
 		Room.Tap("Item1");
 		Assert.Equal("item_magnet_s", Room.ToolT.ItemBox[1].spriteName);
-		St1Tests.Shown(195, 1);
+		Stage.Shown(195, 1);
 		Room.Slot(0);
 		Room.Slot(0);
 		Room.Tap("BoxClose");
@@ -67,11 +67,11 @@ public class St12Tests
 		Room.Tap("BoxMagnet");
 		Assert.Equal(198, Room.ToolB.OldTextNo);
 		Assert.Equal("item_st12_box_close_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Pick(2);
+		Stage.Pick(2);
 		Room.Tap("BoxMagnet");
 		Assert.Equal("item_st12_box_open_s", Room.ToolT.ItemBox[0].spriteName);
 		Assert.Contains("戦士", AudioController.Played);
-		St1Tests.Shown(196, 1);
+		Stage.Shown(196, 1);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 }

@@ -9,20 +9,20 @@ public class St13Tests
 	static void Scene(GM_Base g)
 	{
 		var items = new[] { Room.Gimmick("Item0", "TvBoardUp"), Room.Gimmick("Item1", "KitchenFloorUp") };
-		St6Tests.Hidden(items[0]);
-		St6Tests.Hidden(items[1]);
+		Stage.Off(items[0]);
+		Stage.Off(items[1]);
 		Room.ItemGimmick("BoxClose", "item_st13_box_s");
 		foreach(var v in new[] { "item_pedometer0_s", "item_pedometer1_s", "item_oil_s" }) Room.ItemView(v);
-		num = St6Tests.Objs<SpriteRenderer>("Num", 2);
+		num = Stage.Objs<SpriteRenderer>("Num", 2);
 		num[1].transform.localPosition = new Vector3(0.3f, 2, 0);
-		St11Tests.Dials(g, "KitchenFloorUp").Set("Shine", St6Tests.Objs<Animation>("Shine", 2))
+		Stage.Dials(g, "KitchenFloorUp").Set("Shine", Stage.Objs<Animation>("Shine", 2))
 			.Set("Item", items.Select(i => i.GetComponent<SpriteRenderer>()).ToArray())
-			.Set("Num", num).Set("Numvalue", St11Tests.Digits);
+			.Set("Num", num).Set("Numvalue", Stage.DialDigits);
 	}
 
 	static void Load()
 	{
-		Assert.Equal(new[] { 199, 200 }, St1Tests.Intro<GM_St13>(13, Scene, 200));
+		Assert.Equal(new[] { 199, 200 }, Stage.Intro<GM_St13>(13, Scene, 200));
 		Assert.True(Room.ToolB.LeftBtn.GetComponent<Collider2D>().enabled && Room.ToolB.RightBtn.GetComponent<UISprite>().enabled);
 	}
 
@@ -44,22 +44,22 @@ public class St13Tests
 		Load();
 		Room.Tap("KitchenFloor");
 		Assert.Equal(134, Room.ToolB.OldTextNo);
-		St6Tests.Press("TenkeyBtn0", 5);
-		St6Tests.Press("TenkeyBtn1", 1);
-		St6Tests.Press("TenkeyBtn2", 3);
+		Stage.Press("TenkeyBtn0", 5);
+		Stage.Press("TenkeyBtn1", 1);
+		Stage.Press("TenkeyBtn2", 3);
 		Assert.Equal(134, Room.ToolB.OldTextNo);
-		St6Tests.Press("TenkeyBtn2", 1);
-		St6Tests.Said(131, 133);
+		Stage.Press("TenkeyBtn2", 1);
+		Stage.Said(131, 133);
 		Assert.False(Room.CloseText());
 		Room.Run(0.6f);
 		Assert.False(Room.Get("TenkeyBtn0").activeSelf || Room.Get("KitchenFoorCover").activeSelf);
 		Room.Dismiss();
 		Room.Tap("KitchenFloor");
-		St6Tests.Said(131, 133);
+		Stage.Said(131, 133);
 		Room.Tap("Item1");
 		Assert.Equal("item_oil_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Shown(204, 0);
-		St1Tests.Clear(13);
+		Stage.Shown(204, 0);
+		Stage.Clear(13);
 	}
 
 	[Fact]
@@ -74,25 +74,25 @@ public class St13Tests
 		Assert.False(Room.Get("Item0").GetComponent<Collider2D>().enabled);
 		Room.Tap("TvBoardTopClose");
 		Room.Tap("Item0");
-		St1Tests.Shown(201, 1);
+		Stage.Shown(201, 1);
 		Room.Slot(0);
 		Room.Slot(0);
 		Assert.Equal(201, Room.ToolB.OldTextNo);
 		Room.Tap("BoxClose");
 		Assert.Equal("item_st13_box_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Pick(1);
+		Stage.Pick(1);
 		Room.Tap("BoxClose");
 		Assert.Equal("item_pedometer0_s", Room.ToolT.ItemBox[0].spriteName);
 		Assert.Equal(202, Room.ToolB.OldTextNo);
 
 		Shake(4);
-		Assert.Equal(St11Tests.Digits[1], num[1].sprite);
+		Assert.Equal(Stage.DialDigits[1], num[1].sprite);
 		Shake(1);
-		Assert.Equal(St11Tests.Digits[0], num[1].sprite);
+		Assert.Equal(Stage.DialDigits[0], num[1].sprite);
 		Assert.True(num[0].enabled);
 		Room.Dismiss();
 		Shake(3);
-		Assert.Equal(St11Tests.Digits[0], num[1].sprite);
+		Assert.Equal(Stage.DialDigits[0], num[1].sprite);
 		Room.Slot(0);
 		Room.Slot(0);
 		Assert.Equal(202, Room.ToolB.OldTextNo);
@@ -101,7 +101,7 @@ public class St13Tests
 		Assert.Equal(new Vector3(0, 2, 0), num[1].transform.localPosition);
 		Shake(9);
 		Assert.Equal("item_pedometer1_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Shown(203, 1);
+		Stage.Shown(203, 1);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 }

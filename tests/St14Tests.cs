@@ -7,20 +7,20 @@ public class St14Tests
 	static void Scene(GM_Base g)
 	{
 		var items = new[] { Room.Gimmick("Item0", "EntranceShelfUp"), Room.Gimmick("Item1", "PCTableUp"), Room.Gimmick("Item2", "KitchenSlide1Up") };
-		St6Tests.Hidden(items[2]);
+		Stage.Off(items[2]);
 		var doll = new[] { Room.ItemGimmick("Doll0", "item_st14_dool_s"), Room.ItemGimmick("Doll1", "item_st14_dool_s"),
 			Room.ItemGimmick("Doll2", "item_st14_dool_s"), Room.Obj("Doll3", Room.ItemView("item_st14_dool_s").transform) };
 		foreach(var d in doll.Skip(1)) d.SetActive(false);
 		Room.ItemGimmick("Battery", "item_battery_s");
 		Room.ItemView("item_fryingpan_s");
-		St11Tests.Dials(g, "KitchenSlide1Up").Set("Shine", St6Tests.Objs<Animation>("Shine", 2))
+		Stage.Dials(g, "KitchenSlide1Up").Set("Shine", Stage.Objs<Animation>("Shine", 2))
 			.Set("Item", items.Select(i => i.GetComponent<SpriteRenderer>()).ToArray())
 			.Set("DummyDoll", Room.Obj("DummyDoll")).Set("DollObj", doll);
 	}
 
 	static void Load()
 	{
-		Assert.Equal(new[] { 205 }, St1Tests.Intro<GM_St14>(14, Scene, 205));
+		Assert.Equal(new[] { 205 }, Stage.Intro<GM_St14>(14, Scene, 205));
 		Assert.True(Room.ToolB.LeftBtn.GetComponent<Collider2D>().enabled && Room.ToolB.RightBtn.GetComponent<UISprite>().enabled);
 	}
 
@@ -32,22 +32,22 @@ public class St14Tests
 		Load();
 		Room.Tap("KitchenSlide1");
 		Assert.Equal(134, Room.ToolB.OldTextNo);
-		St6Tests.Press("TenkeyBtn1", 2);
-		St6Tests.Press("TenkeyBtn2", 4);
+		Stage.Press("TenkeyBtn1", 2);
+		Stage.Press("TenkeyBtn2", 4);
 		Assert.Equal(134, Room.ToolB.OldTextNo);
-		St6Tests.Press("TenkeyBtn2", 1);
-		St6Tests.Said(131, 133);
+		Stage.Press("TenkeyBtn2", 1);
+		Stage.Said(131, 133);
 		Assert.False(Room.CloseText());
 		Room.Run(0.6f);
 		Assert.False(On("TenkeyBtn0") || Room.Get("KitchenSlideDoor2").GetComponent<SpriteRenderer>().enabled || Room.Get("KitchenSlideDoor3").GetComponent<SpriteRenderer>().enabled);
 		Room.Dismiss();
 		Room.Tap("KitchenSlide1");
-		St6Tests.Said(131, 133);
+		Stage.Said(131, 133);
 		Room.Tap("Item2");
 		Assert.Equal("item_fryingpan_s", Room.ToolT.ItemBox[0].spriteName);
 		Assert.False(Room.ToolT.UseItemBox[0].GetComponent<Collider2D>().enabled);
-		St1Tests.Shown(209, 0);
-		St1Tests.Clear(14);
+		Stage.Shown(209, 0);
+		Stage.Clear(14);
 	}
 
 	[Fact]
@@ -57,11 +57,11 @@ public class St14Tests
 		Room.Tap("EntranceShelf");
 		Room.Tap("Item0");
 		Assert.False(On("DummyDoll"));
-		St1Tests.Shown(207, 1);
+		Stage.Shown(207, 1);
 		Room.Tap("PCTable");
 		Room.Tap("Item1");
 		Assert.Equal("item_battery_s", Room.ToolT.ItemBox[1].spriteName);
-		St1Tests.Shown(206, 1);
+		Stage.Shown(206, 1);
 		Room.Slot(0);
 		Room.Slot(0);
 		Room.Tap("Doll0");

@@ -7,7 +7,7 @@ public class St15Tests
 	static void Scene(GM_Base g)
 	{
 		var item = Room.Gimmick("Item0", "KitchenReizokoUp");
-		St6Tests.Hidden(item);
+		Stage.Off(item);
 		Room.Stage("TvBottom", "TvBottomUp");
 		var up = Room.Obj("TvGameUp", Room.View("TvBottomUp").transform);
 		up.SetActive(false);
@@ -17,14 +17,14 @@ public class St15Tests
 		egg.enabled = false;
 		Room.ItemView("item_egg_s");
 		Room.ItemView("item_fryingpan_egg_s");
-		g.Set("Shine", St6Tests.Objs<Animation>("Shine", 3)).Set("Item", new[] { item.GetComponent<SpriteRenderer>() })
+		g.Set("Shine", Stage.Objs<Animation>("Shine", 3)).Set("Item", new[] { item.GetComponent<SpriteRenderer>() })
 			.Set("TvGameObj", Room.Gimmick("TvGame", "TvBottomUp")).Set("TvGameUpObj", up).Set("Egg", egg)
 			.Set("TenkeyBtn", Enumerable.Range(0, 4).Select(i => Room.Gimmick("TenkeyBtn" + i, "ConroUp").GetComponent<SpriteRenderer>()).ToArray());
 	}
 
 	static void Load()
 	{
-		Assert.Equal(new[] { 210 }, St1Tests.Intro<GM_St15>(15, Scene, 210));
+		Assert.Equal(new[] { 210 }, Stage.Intro<GM_St15>(15, Scene, 210));
 		Assert.True(Room.ToolB.LeftBtn.GetComponent<Collider2D>().enabled && Room.ToolB.RightBtn.GetComponent<UISprite>().enabled);
 	}
 
@@ -34,16 +34,16 @@ public class St15Tests
 		Room.Tap("ReizokoBottom");
 		Room.Tap("Item0");
 		Assert.Equal("item_egg_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Shown(211, 1);
+		Stage.Shown(211, 1);
 	}
 
 	static void Colours(int last)
 	{
 		Room.Tap("Conro");
-		St6Tests.Press("TenkeyBtn0", 3);
-		St6Tests.Press("TenkeyBtn1", 1);
-		St6Tests.Press("TenkeyBtn2", 4);
-		St6Tests.Press("TenkeyBtn3", last);
+		Stage.Press("TenkeyBtn0", 3);
+		Stage.Press("TenkeyBtn1", 1);
+		Stage.Press("TenkeyBtn2", 4);
+		Stage.Press("TenkeyBtn3", last);
 	}
 
 	static bool Egg { get { return Room.Get("FriedEgg").GetComponent<SpriteRenderer>().enabled; } }
@@ -54,11 +54,11 @@ public class St15Tests
 		Load();
 		GetEgg();
 		Colours(4);
-		St6Tests.Said(90, 92);
-		St6Tests.Press("TenkeyBtn3", 1);
+		Stage.Said(90, 92);
+		Stage.Press("TenkeyBtn3", 1);
 		Assert.Equal(new Color(1f, 0f, 0f, 1f), Room.Get("TenkeyBtn3").GetComponent<SpriteRenderer>().color);
 		Assert.False(Room.Get("TenkeyBtn0").GetComponent<Collider2D>().enabled);
-		St6Tests.Said(131, 133);
+		Stage.Said(131, 133);
 		Room.Slot(0);
 		Room.Tap("Egg");
 		Assert.True(Egg);
@@ -69,8 +69,8 @@ public class St15Tests
 		Assert.Equal(214, Room.ToolB.OldTextNo);
 		Room.Run(1.2f);
 		Assert.Equal(Room.UI.GetComponent<NGUI_Text>().Line(214), Room.ToolB.Text.text);
-		St1Tests.Shown(214, 1);
-		St1Tests.Clear(15);
+		Stage.Shown(214, 1);
+		Stage.Clear(15);
 	}
 
 	[Fact]
@@ -81,7 +81,7 @@ public class St15Tests
 		Assert.Equal(212, Room.ToolB.OldTextNo);
 		Room.Tap("TvGame");
 		Assert.True(Room.Get("TvGameUp").activeSelf && !Room.Get("TvGame").activeSelf && !Room.Get("Shine0").activeSelf);
-		St1Tests.Shown(213, 2);
+		Stage.Shown(213, 2);
 		Assert.True(Room.Get("TvGame").activeSelf && !Room.Get("TvGameUp").activeSelf);
 
 		Room.Tap("KitchenReizoko");
@@ -103,9 +103,9 @@ public class St15Tests
 		Colours(5);
 		Room.Run(0.6f);
 		Assert.Equal("item_fryingpan_egg_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Shown(214, 1);
+		Stage.Shown(214, 1);
 		Room.Tap("Conro");
-		St6Tests.Said(131, 133);
+		Stage.Said(131, 133);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 }

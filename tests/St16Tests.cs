@@ -3,19 +3,7 @@ using Xunit;
 
 public class St16Tests
 {
-	internal static SpriteRenderer Off(GameObject go)
-	{
-		var r = go.GetComponent<SpriteRenderer>();
-		r.enabled = go.GetComponent<Collider2D>().enabled = false;
-		return r;
-	}
 
-	internal static Animation[] Shines(int n)
-	{
-		var a = new Animation[n];
-		for(int i = 0; i < n; i++) a[i] = Room.Obj("Shine" + i, null, typeof(Animation)).GetComponent<Animation>();
-		return a;
-	}
 
 	// The turning lock and the PC on the bed shelf, the frozen rice in the fridge, the microwave.
 	static void Scene(GM_Base g)
@@ -25,14 +13,14 @@ public class St16Tests
 		Room.Get("KitchenRangeOpen").GetComponent<SpriteRenderer>().enabled = false;
 		foreach(var v in new[] { "item_rice0_s", "item_ziplock_s", "item_pc_s" }) Room.ItemView(v);
 		Room.ItemGimmick("Rice1", "item_rice1_s");
-		g.Set("TenkeyBtn", keys).Set("Shine", Shines(2))
-			.Set("Item", new[] { Off(Room.Gimmick("Item0", "KitchenReizokoUp")), Off(Room.Gimmick("Item1", "KitchenRangeUp")), Off(Room.Gimmick("Item2", "BedShelfUp")) })
-			.Set("ReitouRice", Off(Room.Obj("ReitouRice", Room.View("KitchenRangeUp").transform, typeof(SpriteRenderer), typeof(Collider2D))));
+		g.Set("TenkeyBtn", keys).Set("Shine", Stage.Shines(2))
+			.Set("Item", new[] { Stage.Off(Room.Gimmick("Item0", "KitchenReizokoUp")), Stage.Off(Room.Gimmick("Item1", "KitchenRangeUp")), Stage.Off(Room.Gimmick("Item2", "BedShelfUp")) })
+			.Set("ReitouRice", Stage.Off(Room.Obj("ReitouRice", Room.View("KitchenRangeUp").transform, typeof(SpriteRenderer), typeof(Collider2D))));
 	}
 
 	static void Load()
 	{
-		Assert.Equal(new[] { 215, 216, 217, 218, 219 }, St1Tests.Intro<GM_St16>(16, Scene, 219));
+		Assert.Equal(new[] { 215, 216, 217, 218, 219 }, Stage.Intro<GM_St16>(16, Scene, 219));
 		Assert.True(Room.ToolB.RightBtn.GetComponent<Collider2D>().enabled && Room.ToolB.RightBtn.GetComponent<UISprite>().enabled);
 	}
 
@@ -52,8 +40,8 @@ public class St16Tests
 		Assert.True(Room.Get("BedShlefBottomOpen").activeSelf);
 		Room.Tap("Item2");
 		Assert.Equal("item_pc_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Shown(223, 0);
-		St1Tests.Clear(16);
+		Stage.Shown(223, 0);
+		Stage.Clear(16);
 	}
 
 	[Fact]
@@ -61,7 +49,7 @@ public class St16Tests
 	{
 		Load();
 		Room.Tap("Neet");
-		St1Tests.Shown(218, 3);
+		Stage.Shown(218, 3);
 		Assert.False(Room.TextShown);	// the replay does not chain on to 219
 		Room.Tap("BedShelf");
 		Assert.Equal(134, Room.ToolB.OldTextNo);
@@ -79,7 +67,7 @@ public class St16Tests
 		Room.Tap("KitchenReizoko");
 		Room.Tap("ReizokoTop");
 		Room.Tap("Item0");
-		St1Tests.Shown(220, 0);
+		Stage.Shown(220, 0);
 		Room.Tap("KitchenRange");
 		Room.Tap("KitchenRangeOpen");
 		Room.Tap("KitchenRangeOpen");	// shut again: no rice selected
@@ -95,11 +83,11 @@ public class St16Tests
 		Assert.False(rice.enabled);
 		Room.Tap("KitchenRange");
 		Room.Tap("Item1");
-		St1Tests.Shown(221, 2);
+		Stage.Shown(221, 2);
 		Room.Slot(0);
 		Room.Slot(0);
 		Room.Tap("Rice1");
 		Assert.Equal("item_ziplock_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Shown(222, 1);
+		Stage.Shown(222, 1);
 	}
 }

@@ -20,15 +20,15 @@ public class St17Tests
 		piggy[1].SetActive(false);
 		Room.ItemView("item_coin_s");
 		Room.ItemView("item_adapta_s");
-		g.Set("Shine", St16Tests.Shines(2)).Set("PiggyObj", piggy).Set("Nail", nails).Set("AmidaObj", amida).Set("TenkeyBase", tenkey)
-			.Set("Item", new[] { St16Tests.Off(Room.Gimmick("Item0", "BedShelfUp")), St16Tests.Off(Room.Obj("Item1", amida.transform, ev)) })
+		g.Set("Shine", Stage.Shines(2)).Set("PiggyObj", piggy).Set("Nail", nails).Set("AmidaObj", amida).Set("TenkeyBase", tenkey)
+			.Set("Item", new[] { Stage.Off(Room.Gimmick("Item0", "BedShelfUp")), Stage.Off(Room.Obj("Item1", amida.transform, ev)) })
 			.Set("TenkeyBtn", keys).Set("TenkeySprite", new[] { new Sprite("mark0"), new Sprite("mark1"), new Sprite("mark2") });
 		amida.SetActive(false);
 	}
 
 	static void Load()
 	{
-		Assert.Equal(new[] { 224, 225 }, St1Tests.Intro<GM_St17>(17, Scene, 225));
+		Assert.Equal(new[] { 224, 225 }, Stage.Intro<GM_St17>(17, Scene, 225));
 		Assert.True(Room.ToolB.RightBtn.GetComponent<Collider2D>().enabled && Room.ToolB.RightBtn.GetComponent<UISprite>().enabled);
 	}
 
@@ -38,7 +38,7 @@ public class St17Tests
 		Room.Tap("BedShlefBottomClose");
 		Room.Tap("Item0");
 		Assert.Equal("item_piggybank_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Shown(226, 2);
+		Stage.Shown(226, 2);
 		Room.Slot(0);
 		Room.Slot(0);
 	}
@@ -56,14 +56,14 @@ public class St17Tests
 	{
 		Load();
 		Piggy();
-		St1Tests.Pick(2);
+		Stage.Pick(2);
 		Room.Tap("Piggy0");
-		St1Tests.Shown(227, 2);
+		Stage.Shown(227, 2);
 		Room.Slot(0);
 		Room.Slot(0);
 		Room.Tap("Piggy1");
 		Assert.Equal("item_coin_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Shown(228, 0);
+		Stage.Shown(228, 0);
 		Room.Slot(0);
 		Screws();
 		Assert.Equal(new Color(0, 0, 0, 1), Room.Get("Nail3").GetComponent<SpriteRenderer>().color);
@@ -78,8 +78,8 @@ public class St17Tests
 		Assert.False(Room.Get("TenkeyBase").activeSelf);
 		Room.Tap("Item1");
 		Assert.Equal("item_adapta_s", Room.ToolT.ItemBox[1].spriteName);
-		St1Tests.Shown(232, 1);
-		St1Tests.Clear(17);
+		Stage.Shown(232, 1);
+		Stage.Clear(17);
 	}
 
 	[Fact]
@@ -87,29 +87,29 @@ public class St17Tests
 	{
 		Load();
 		Room.Tap("Neet");
-		St1Tests.Shown(225, 3);
+		Stage.Shown(225, 3);
 		Piggy();
 		Room.Tap("Piggy0");
-		St1Tests.Pick(0);
+		Stage.Pick(0);
 		Room.Tap("Piggy0");
 		Assert.False(Room.Get("Piggy1").activeSelf);
 		Assert.False(Room.TextShown);
 		Room.Button(Room.Get("Btn2"), () => Room.UI.ActionSelectBtnPush("Btn2"));
 		Room.Tap("Piggy0");
-		St1Tests.Shown(227, 2);
+		Stage.Shown(227, 2);
 		Room.Slot(0);
 		Room.Slot(0);
 		Room.Tap("Piggy1");
-		St1Tests.Shown(228, 0);
+		Stage.Shown(228, 0);
 
 		Screws();
 		Assert.True(Room.Get("Nail0").GetComponent<Collider2D>().enabled);
-		St1Tests.Shown(229, 1);
+		Stage.Shown(229, 1);
 		Room.Slot(0);
 		Screws();
-		St1Tests.Shown(230, 1);
+		Stage.Shown(230, 1);
 		Room.Tap("Kashitsuki");
-		St1Tests.Shown(230, 1);
+		Stage.Shown(230, 1);
 		Room.Tap("Kashitsuki");
 		Room.Tap("KashitsukiCover");
 		Room.Tap("Amida");

@@ -30,7 +30,7 @@ public class St18Tests
 
 	static void Load()
 	{
-		Assert.Equal(new[] { 233, 234 }, St1Tests.Intro<GM_St18>(18, Scene, 234));
+		Assert.Equal(new[] { 233, 234 }, Stage.Intro<GM_St18>(18, Scene, 234));
 		Assert.True(Room.ToolB.RightBtn.GetComponent<Collider2D>().enabled && Room.ToolB.RightBtn.GetComponent<UISprite>().enabled);
 	}
 
@@ -65,8 +65,8 @@ public class St18Tests
 		Room.Tap("OkBtn");
 		Assert.False(Room.Get("Shine").activeSelf);
 		Assert.False(Room.Get("UIInputText").GetComponent<Collider2D>().enabled);
-		St1Tests.Shown(238, 3);
-		St1Tests.Clear(18);
+		Stage.Shown(238, 3);
+		Stage.Clear(18);
 	}
 
 	[Fact]
@@ -75,8 +75,8 @@ public class St18Tests
 		Load();
 		Assert.Equal(1.5f, Room.Get("Inputtext").transform.localPosition.y, 3);
 		Room.Tap("Neet");
-		St1Tests.Shown(233, 3);
-		St1Tests.Shown(234, 3);
+		Stage.Shown(233, 3);
+		Stage.Shown(234, 3);
 		Room.Tap("PCOpen");
 		Room.Tap("EntryBtn");
 		Room.Tap("ReturnBtn0");

@@ -22,16 +22,16 @@ public class St19Tests
 		huto.enabled = false;
 		Room.ItemView("item_st19_panal_s");
 		Room.ItemView("item_st19_startbtn_s");
-		g.Set("Shine", St16Tests.Shines(2)).Set("Item", new[] { Room.Gimmick("Item0", "TvShelfUp"), Room.Gimmick("Item1", "KitchenShelf1Up") }
+		g.Set("Shine", Stage.Shines(2)).Set("Item", new[] { Room.Gimmick("Item0", "TvShelfUp"), Room.Gimmick("Item1", "KitchenShelf1Up") }
 			.Select(i => i.GetComponent<SpriteRenderer>()).ToArray()).Set("DummyItem0", Room.Obj("DummyItem0", Room.View("TvShelfUp").transform))
-			.Set("DummyMonitorBtn", Room.Gimmick("DummyMonitorBtn", "BathMonitorUp")).Set("MonitorBtn", St16Tests.Off(Room.Gimmick("MonitorBtn", "BathMonitorUp")))
+			.Set("DummyMonitorBtn", Room.Gimmick("DummyMonitorBtn", "BathMonitorUp")).Set("MonitorBtn", Stage.Off(Room.Gimmick("MonitorBtn", "BathMonitorUp")))
 			.Set("RPG", rpg).Set("Brave", brave.GetComponent<SpriteRenderer>())
 			.Set("TenkeyBtn", keys).Set("TenkeyNo", nos).Set("Huto", huto);
 	}
 
 	static void Load()
 	{
-		Assert.Equal(new[] { 239, 240 }, St1Tests.Intro<GM_St19>(19, Scene, 240));
+		Assert.Equal(new[] { 239, 240 }, Stage.Intro<GM_St19>(19, Scene, 240));
 		Assert.True(Room.ToolB.RightBtn.GetComponent<Collider2D>().enabled && Room.ToolB.RightBtn.GetComponent<UISprite>().enabled);
 	}
 
@@ -40,7 +40,7 @@ public class St19Tests
 		Room.Tap("KitchenShelf1");
 		Room.Tap("Item1");
 		Assert.Equal("item_st19_startbtn_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Shown(242, 2);
+		Stage.Shown(242, 2);
 	}
 
 	// Sets the start button into the monitor.
@@ -77,7 +77,7 @@ public class St19Tests
 		Room.Tap("TvShelf");
 		Room.Tap("Item0");
 		Assert.False(Room.Get("DummyItem0").activeSelf);
-		St1Tests.Shown(241, 1);
+		Stage.Shown(241, 1);
 		Room.Tap("EntrancePost");
 		Keys(1, 5, 4);
 		Assert.Equal(new Color(1, 0, 0, 1), Room.Get("TenkeyNo1").GetComponent<SpriteRenderer>().color);
@@ -85,8 +85,8 @@ public class St19Tests
 		Room.Run(0.6f);
 		Assert.False(Room.Get("PostCover").activeSelf);
 		Assert.True(Room.Get("Huto").GetComponent<SpriteRenderer>().enabled);
-		St1Tests.Shown(243, 0);
-		St1Tests.Clear(19);
+		Stage.Shown(243, 0);
+		Stage.Clear(19);
 	}
 
 	[Fact]
@@ -94,8 +94,8 @@ public class St19Tests
 	{
 		Load();
 		Room.Tap("Neet");
-		St1Tests.Shown(239, 3);
-		St1Tests.Shown(240, 3);
+		Stage.Shown(239, 3);
+		Stage.Shown(240, 3);
 		StartBtn();
 		Room.Tap("BathMonitor");
 		Assert.InRange(Room.ToolB.OldTextNo, 75, 77);

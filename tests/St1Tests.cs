@@ -37,57 +37,14 @@ public class St1Tests
 			.Set("ActionSelectBtn", new[] { 0, 1, 2 }.Select(i => Room.Get("Btn" + i).GetComponent<UI2DSprite>()).ToArray());
 	}
 
-	/// <summary>Loads stage n and closes its texts (as the close button does) until text last is closed; returns the texts seen.</summary>
-	internal static List<int> Intro<T>(int n, System.Action<GM_Base> scene, int last)
-	{
-		Unity.Reset();
-		Room.Load("st" + n, typeof(T), scene);
-		var seen = new List<int>();
-		for(int i = 0; i < 80 && !(seen.Count > 0 && seen[seen.Count - 1] == last); i++)
-		{
-			Room.Run(0.5f);
-			if(Room.TextShown) { seen.Add(Room.ToolB.OldTextNo); Room.Dismiss(); }
-		}
-		return seen;
-	}
 
-	/// <summary>Asserts text no is showing (with speaker chara when given), then closes it.</summary>
-	internal static void Shown(int no, int chara = -1)
-	{
-		Room.Run(0.6f);
-		Assert.True(Room.TextShown);
-		Assert.Equal(no, Room.ToolB.OldTextNo);
-		if(chara >= 0) Assert.True(Room.ToolB.Chara[chara].gameObject.activeSelf);
-		Room.Dismiss();
-	}
 
-	/// <summary>Opens the action picker, lets its slide-in end and picks action btn.</summary>
-	internal static void Pick(int btn, System.Action open = null, System.Action picked = null)
-	{
-		Room.Button(Room.Get("ActionIconBox"), open ?? Room.UI.ActionBtnPush);
-		Room.Run(0.4f);
-		Room.Get("ActionSelectBtns").SendMessage("SlidInEnd");
-		Assert.True(Room.Button(Room.Get("Btn" + btn), () => { Room.UI.ActionSelectBtnPush("Btn" + btn); picked?.Invoke(); }));
-	}
 
-	/// <summary>After the last text closed: the clear button fades in and its tap saves stage n.</summary>
-	internal static void Clear(int n)
-	{
-		var btn = Room.Get("ClearBtn");
-		Assert.False(btn.GetComponent<Collider2D>().enabled);
-		Room.Run(1.6f);
-		Assert.True(Room.Button(btn, Room.UI.ClearBtnPush));
-		Room.Run(0.5f);
-		Assert.Equal(n, PlayerPrefs.GetInt("ClearStageNo"));
-		Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_" + n));
-		Assert.True(Room.Get("Rectangle").activeSelf);
-		Assert.Empty(EngineHost.Exceptions);
-	}
 
 	[Fact]
 	public void OpeningThenTheHeroCutsTheBoxAndTheBagClearsTheStage()
 	{
-		var seen = Intro<GM_St1>(1, Scene, 112);
+		var seen = Stage.Intro<GM_St1>(1, Scene, 112);
 		gm = (GM_St1)Room.GM;
 		Assert.Equal(Enumerable.Range(1, 20).Concat(new[] { 111, 112 }), seen);
 		Assert.NotNull(GameObject.FindGameObjectWithTag("Toolbar_T"));
@@ -123,25 +80,25 @@ public class St1Tests
 		Room.Tap("GomiBoxUp1");
 		Assert.Equal("item_gomibukuro_s", Room.ToolT.ItemBox[0].spriteName);
 		Assert.True(Room.View("item_gomibukuro_s").activeSelf);
-		Shown(115, 0);
-		Clear(1);
+		Stage.Shown(115, 0);
+		Stage.Clear(1);
 	}
 
 	[Fact]
 	public void BoxWaitsForTheBagsAndOnlyTheHeroCutsIt()
 	{
-		Intro<GM_St1>(1, Scene, 112);
+		Stage.Intro<GM_St1>(1, Scene, 112);
 		gm = (GM_St1)Room.GM;
 		Room.Tap("GomiBox0");
 		Assert.False(Room.TextShown);
 		Room.Tap("Neet");
-		Shown(111, 3);
+		Stage.Shown(111, 3);
 
 		Room.Tap("Gomi");
 		Room.Run(0.6f);
 		Room.Tap("GomiBox0");
 		Room.Tap("GomiBoxUp0");
-		Pick(1, Open, gm.ActionSelectBtnPush);
+		Stage.Pick(1, Open, gm.ActionSelectBtnPush);
 		Room.Button(Room.Get("Btn2"), () => Room.UI.ActionSelectBtnPush("Btn2"));
 		Room.Tap("GomiBoxUp0");
 		Assert.Equal(113, Room.ToolB.OldTextNo);

@@ -27,15 +27,15 @@ public class St20Tests
 		var hint = Room.Obj("MonitorHint", Room.View("BathMonitorUp").transform, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
 		hint.enabled = false;
 		Room.ItemView("item_suit_s");
-		var shine = St16Tests.Shines(3);
+		var shine = Stage.Shines(3);
 		shine[2].gameObject.SetActive(false);
-		g.Set("Shine", shine).Set("Item", new[] { St16Tests.Off(Room.Gimmick("Item0", "BedShelfUp")) }).Set("MonitorHint", hint)
+		g.Set("Shine", shine).Set("Item", new[] { Stage.Off(Room.Gimmick("Item0", "BedShelfUp")) }).Set("MonitorHint", hint)
 			.Set("Needle", hands).Set("NeedleBtn", btns).Set("TenkeyBtn", keys).Set("TenkeyNo", nos).Set("ClockAnswer", answer).Set("TenkeySprite", digits);
 	}
 
 	static void Load()
 	{
-		Assert.Equal(new[] { 244, 245 }, St1Tests.Intro<GM_St20>(20, Scene, 245));
+		Assert.Equal(new[] { 244, 245 }, Stage.Intro<GM_St20>(20, Scene, 245));
 		Assert.True(Room.ToolB.RightBtn.GetComponent<Collider2D>().enabled && Room.ToolB.RightBtn.GetComponent<UISprite>().enabled);
 	}
 
@@ -54,23 +54,23 @@ public class St20Tests
 		Load();
 		Room.Tap("PCOpen");
 		Assert.False(Room.Get("Shine0").activeSelf);
-		St1Tests.Shown(246, 2);
+		Stage.Shown(246, 2);
 		Room.Tap("Clock");
 		Taps("NeedleBtn", 9, 6, 3);
 		Assert.Equal(180f, Room.Get("Needle3").transform.localRotation.eulerAngles.z);
-		St1Tests.Shown(248, 2);
+		Stage.Shown(248, 2);
 		Assert.Equal(1f, Room.Get("ClockAnswer").GetComponent<SpriteRenderer>().color.a);
 		Room.Tap("BathMonitor");
 		Assert.False(Room.Get("Shine2").activeSelf);
-		St1Tests.Shown(247, 1);
+		Stage.Shown(247, 1);
 		Room.Tap("BedShelf");
 		Lock();
 		Assert.Equal("no7", Room.Get("TenkeyNo3").GetComponent<SpriteRenderer>().sprite.name);
 		Assert.True(Room.Get("BedShlefBottomOpen").activeSelf);
 		Room.Tap("Item0");
 		Assert.Equal("item_suit_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Shown(249, 0);
-		St1Tests.Clear(20);
+		Stage.Shown(249, 0);
+		Stage.Clear(20);
 	}
 
 	[Fact]
@@ -78,7 +78,7 @@ public class St20Tests
 	{
 		Load();
 		Room.Tap("Neet");
-		St1Tests.Shown(245, 3);
+		Stage.Shown(245, 3);
 		Assert.False(Room.TextShown);
 		Room.Tap("BathMonitor");
 		Assert.InRange(Room.ToolB.OldTextNo, 75, 77);
@@ -88,7 +88,7 @@ public class St20Tests
 		Taps("NeedleBtn", 12);
 		Assert.Equal(90f, Room.Get("Needle0").transform.localRotation.eulerAngles.z);
 		Taps("NeedleBtn", 9, 6, 3);
-		St1Tests.Shown(248, 2);
+		Stage.Shown(248, 2);
 		Room.Tap("Clock");
 		Assert.Equal(248, Room.ToolB.OldTextNo);
 		Room.Dismiss();

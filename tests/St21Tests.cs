@@ -5,11 +5,6 @@ using Xunit;
 
 public class St21Tests
 {
-	internal static T[] Many<T>(string name, int n) where T : Component
-	{
-		return Enumerable.Range(0, n).Select(i => Room.Obj(name + i, null, typeof(T)).GetComponent<T>()).ToArray();
-	}
-	internal static Sprite[] Digits(int n = 10) { return Enumerable.Range(0, n).Select(i => new Sprite("no" + i)).ToArray(); }
 
 	static void Scene(GM_Base g)
 	{
@@ -17,28 +12,28 @@ public class St21Tests
 		foreach(var i in new[] { 0, 2, 3 }) item[i].GetComponent<SpriteRenderer>().enabled = item[i].GetComponent<Collider2D>().enabled = false;
 		Room.Stage("PCOpen");
 		foreach(var v in new[] { "item_st21_pen_s", "item_st21_memo1_s", "item_iron_s" }) Room.ItemView(v);
-		g.Set("Shine", Many<Animation>("Shine", 3)).Set("Item", Array.ConvertAll(item, i => i.GetComponent<SpriteRenderer>()))
+		g.Set("Shine", Stage.Objs<Animation>("Shine", 3)).Set("Item", Array.ConvertAll(item, i => i.GetComponent<SpriteRenderer>()))
 			.Set("Memo", Room.ItemGimmick("Memo", "item_st21_memo0_s")).Set("MemoHint", Room.Obj("MemoHint", null, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>())
-			.Set("Hole", Room.Gimmick("Hole", "BedShelfUp")).Set("TenkeyNo", Many<SpriteRenderer>("TenkeyNo", 4))
+			.Set("Hole", Room.Gimmick("Hole", "BedShelfUp")).Set("TenkeyNo", Stage.Objs<SpriteRenderer>("TenkeyNo", 4))
 			.Set("TenkeyBtn", Enumerable.Range(0, 4).Select(i => Room.Gimmick("TenkeyBtn" + i, "BedShelfUp")).ToArray())
-			.Set("TenkeySprite0", Digits()).Set("TenkeySprite1", Digits()).Set("TenkeySprite2", Digits()).Set("TenkeySprite3", Digits());
+			.Set("TenkeySprite0", Stage.Digits()).Set("TenkeySprite1", Stage.Digits()).Set("TenkeySprite2", Stage.Digits()).Set("TenkeySprite3", Stage.Digits());
 	}
 
 	/// <summary>Intro, the memo behind the bath outlet cover and the pen on the TV board.</summary>
 	static void Load()
 	{
-		Assert.Equal(new[] { 250, 251 }, St1Tests.Intro<GM_St21>(21, Scene, 251));
+		Assert.Equal(new[] { 250, 251 }, Stage.Intro<GM_St21>(21, Scene, 251));
 		Assert.True(Room.ToolB.LeftBtn.GetComponent<Collider2D>().enabled && Room.ToolB.RightBtn.GetComponent<UISprite>().enabled);
 		Room.Tap("BathOutlet");
 		Room.Tap("Item0");
 		Assert.False(Room.ToolT.ItemBox[0].enabled);
 		Room.Tap("BathOutletCover");
 		Room.Tap("Item0");
-		St1Tests.Shown(252, 1);
+		Stage.Shown(252, 1);
 		Room.Tap("TvBoard");
 		Room.Tap("Item1");
 		Assert.Equal("item_st21_pen_s", Room.ToolT.ItemBox[1].spriteName);
-		St1Tests.Shown(254, 0);
+		Stage.Shown(254, 0);
 	}
 
 	static void Keys(params int[] code) { for(int k = 0; k < 4; k++) for(int i = 0; i < code[k]; i++) Room.Tap("TenkeyBtn" + k); }
@@ -63,7 +58,7 @@ public class St21Tests
 		Room.Run(0.6f);
 		Assert.Equal(1f, Room.Get("MemoHint").GetComponent<SpriteRenderer>().color.a);
 		Assert.Equal("item_st21_memo1_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Shown(253, 2);
+		Stage.Shown(253, 2);
 
 		Room.Tap("BedShelf");
 		Assert.Equal(134, Room.ToolB.OldTextNo);
@@ -73,8 +68,8 @@ public class St21Tests
 		Opened();
 		Room.Tap("Item3");
 		Assert.Equal("item_iron_s", Room.ToolT.ItemBox[1].spriteName);
-		St1Tests.Shown(256, 1);
-		St1Tests.Clear(21);
+		Stage.Shown(256, 1);
+		Stage.Clear(21);
 	}
 
 	[Fact]
@@ -82,7 +77,7 @@ public class St21Tests
 	{
 		Load();
 		Room.Tap("Neet");
-		St1Tests.Shown(250, 3);
+		Stage.Shown(250, 3);
 		Room.Slot(0);
 		Room.Slot(0);
 		Room.Tap("Memo");

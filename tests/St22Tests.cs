@@ -17,24 +17,24 @@ public class St22Tests
 		var open = Off(Room.Obj("TenkeyOpen", Room.View("BoxTenkeyUp").transform));
 		var item2 = Room.Gimmick("Item2", "BoxTenkeyUp");
 		item2.transform.parent = open.transform;
-		g.Set("Shine", St21Tests.Many<Animation>("Shine", 1)).Set("EntranceShelf", shelf)
+		g.Set("Shine", Stage.Objs<Animation>("Shine", 1)).Set("EntranceShelf", shelf)
 			.Set("Item", new[] { Room.Stage("Item0"), Room.Gimmick("Item1", "EntranceShelfUp"), item2 }.Select(i => i.GetComponent<SpriteRenderer>()).ToArray())
 			.Set("RodObj", new[] { Room.ItemGimmick("Rod0", "item_rod_s"), Off(Room.ItemGimmick("Rod1", "item_rod_s")) })
 			.Set("ShoushuObj", new[] { Room.ItemGimmick("Shoushu0", "item_shoushu_s"), Off(Room.Obj("Shoushu1", Room.ItemView("item_shoushu_s").transform)) })
 			.Set("TenkeyBase", Room.Obj("TenkeyBase", Room.View("BoxTenkeyUp").transform)).Set("TenkeyOpen", open)
 			.Set("TenkeyBtn", Enumerable.Range(0, 4).Select(i => Room.Gimmick("TenkeyBtn" + i, "BoxTenkeyUp")).ToArray())
-			.Set("TenkeyNo", St21Tests.Many<SpriteRenderer>("TenkeyNo", 4)).Set("TenkeySprite", St21Tests.Digits());
+			.Set("TenkeyNo", Stage.Objs<SpriteRenderer>("TenkeyNo", 4)).Set("TenkeySprite", Stage.Digits());
 		Room.ItemView("item_shoes_s");
 	}
 
 	/// <summary>Intro, then the stick from the floor (slot 0), looked at and extended.</summary>
 	static void Load()
 	{
-		Assert.Equal(new[] { 257, 258 }, St1Tests.Intro<GM_St22>(22, Scene, 258));
+		Assert.Equal(new[] { 257, 258 }, Stage.Intro<GM_St22>(22, Scene, 258));
 		Assert.True(Room.ToolB.LeftBtn.GetComponent<Collider2D>().enabled && Room.ToolB.RightBtn.GetComponent<UISprite>().enabled);
 		Room.Tap("Item0");
 		Assert.Equal("item_rod_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Shown(259, 2);
+		Stage.Shown(259, 2);
 		Room.Slot(0);
 		Room.Slot(0);
 		Room.Tap("Rod0");
@@ -57,11 +57,11 @@ public class St22Tests
 		Assert.True(Room.View("item_shoushu_s").activeSelf);
 		Room.Tap("Shoushu0");
 		Assert.True(Room.Get("Shoushu1").activeSelf);
-		St1Tests.Shown(261, 2);
+		Stage.Shown(261, 2);
 		Assert.True(Room.Get("Shoushu0").activeSelf);
 		Room.Slot(0);
 		Room.Slot(0);
-		St1Tests.Shown(260, 1);
+		Stage.Shown(260, 1);
 
 		Room.Tap("BoxTenkey");
 		Assert.Equal(262, Room.ToolB.OldTextNo);
@@ -71,8 +71,8 @@ public class St22Tests
 		Assert.False(Room.Get("TenkeyBase").activeSelf);
 		Room.Tap("Item2");
 		Assert.Equal("item_shoes_s", Room.ToolT.ItemBox[1].spriteName);
-		St1Tests.Shown(263, 1);
-		St1Tests.Clear(22);
+		Stage.Shown(263, 1);
+		Stage.Clear(22);
 	}
 
 	[Fact]
@@ -80,7 +80,7 @@ public class St22Tests
 	{
 		Load();
 		Room.Tap("Neet");
-		St1Tests.Shown(257, 3);
+		Stage.Shown(257, 3);
 		Room.Tap("st22EntranceShelf");
 		Assert.InRange(Room.ToolB.OldTextNo, 45, 47);
 		Assert.False(Room.View("EntranceShelfUp").activeSelf);

@@ -14,16 +14,16 @@ public class St23Tests
 			Room.ItemGimmick("Box3", "item_st23box1_s"), Room.ItemGimmick("Box4", "item_st23box1_s"), Room.Obj("Box5", Room.ItemView("item_st23box1_s").transform, typeof(SpriteRenderer)) };
 		foreach(var i in new[] { 1, 2, 4, 5 }) box[i].SetActive(false);
 		foreach(var v in new[] { "item_cloth_s", "item_st23box2_s", "item_maketool_s" }) Room.ItemView(v);
-		g.Set("Shine", St21Tests.Many<Animation>("Shine", 3)).Set("Item", item.Select(i => i.GetComponent<SpriteRenderer>()).ToArray())
+		g.Set("Shine", Stage.Objs<Animation>("Shine", 3)).Set("Item", item.Select(i => i.GetComponent<SpriteRenderer>()).ToArray())
 			.Set("BoxObj", box.Select(b => b.GetComponent<SpriteRenderer>()).ToArray())
 			.Set("TenkeyBtn", Enumerable.Range(0, 4).Select(i => Room.Gimmick("TenkeyBtn" + i, "TvShelfUp")).ToArray())
-			.Set("TenkeyNo", St21Tests.Many<SpriteRenderer>("TenkeyNo", 4)).Set("TenkeySprite", St21Tests.Digits());
+			.Set("TenkeyNo", Stage.Objs<SpriteRenderer>("TenkeyNo", 4)).Set("TenkeySprite", Stage.Digits());
 	}
 
 	/// <summary>Intro, the shoe box covers and the box item behind them (slot 0).</summary>
 	static void Load()
 	{
-		Assert.Equal(new[] { 264 }, St1Tests.Intro<GM_St23>(23, Scene, 264));
+		Assert.Equal(new[] { 264 }, Stage.Intro<GM_St23>(23, Scene, 264));
 		Assert.True(Room.ToolB.LeftBtn.GetComponent<Collider2D>().enabled && Room.ToolB.RightBtn.GetComponent<UISprite>().enabled);
 		Room.Tap("EntranceBoxShoes");
 		Room.Tap("BoxShoesCover0");
@@ -31,7 +31,7 @@ public class St23Tests
 		Assert.False(Room.ToolT.ItemBox[0].enabled);
 		Room.Tap("BoxShoesCover1");
 		Room.Tap("Item0");
-		St1Tests.Shown(265, 0);
+		Stage.Shown(265, 0);
 	}
 
 	static void Look(int slot, int text) { Room.Slot(slot); Room.Slot(slot); Assert.True(Room.TextShown); Assert.Equal(text, Room.ToolB.OldTextNo); }
@@ -43,7 +43,7 @@ public class St23Tests
 		Load();
 		Room.Tap("Kashitsuki");
 		Room.Tap("Item1");
-		St1Tests.Shown(269, 0);
+		Stage.Shown(269, 0);
 		Look(0, 265);
 		Room.Tap("Box0");
 		Room.Slot(1);
@@ -51,18 +51,18 @@ public class St23Tests
 		Room.Run(1.1f);
 		Assert.Equal("item_st23box1_s", Room.ToolT.ItemBox[0].spriteName);
 		Assert.False(Room.ToolT.ItemBox[1].enabled);
-		St1Tests.Shown(267, 1);
+		Stage.Shown(267, 1);
 
 		Look(0, 267);
 		Room.Tap("Box3");
 		Room.Tap("Box4");
 		Assert.True(Room.Get("Box3").activeSelf);
-		St1Tests.Pick(0);
+		Stage.Pick(0);
 		Room.Tap("Box3");
 		Room.Run(1.1f);
 		Assert.Equal(1f, Room.Get("Box5").GetComponent<SpriteRenderer>().color.a);
 		Assert.Equal("item_st23box2_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Shown(268, 1);
+		Stage.Shown(268, 1);
 
 		Room.Tap("TvShelf");
 		Assert.Equal(134, Room.ToolB.OldTextNo);
@@ -72,8 +72,8 @@ public class St23Tests
 		Assert.True(Room.Get("TvShlefBottomOpen").activeSelf);
 		Room.Tap("Item2");
 		Assert.Equal("item_maketool_s", Room.ToolT.ItemBox[1].spriteName);
-		St1Tests.Shown(270, 1);
-		St1Tests.Clear(23);
+		Stage.Shown(270, 1);
+		Stage.Clear(23);
 	}
 
 	[Fact]
@@ -81,13 +81,13 @@ public class St23Tests
 	{
 		Load();
 		Room.Tap("Neet");
-		St1Tests.Shown(264, 3);
+		Stage.Shown(264, 3);
 		Look(0, 265);
 		Room.Tap("Box0");
 		Room.Tap("Box1");
 		Assert.True(Room.Get("Box0").activeSelf && !Room.Get("Box1").activeSelf);
 		Room.Tap("Box0");
-		St1Tests.Shown(265, 0);
+		Stage.Shown(265, 0);
 		Assert.True(Room.Get("Box0").activeSelf && !Room.Get("Box1").activeSelf);
 		Assert.Equal("item_st23box0_s", Room.ToolT.ItemBox[0].spriteName);
 

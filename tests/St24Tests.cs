@@ -17,16 +17,16 @@ public class St24Tests
 		var dials = Enumerable.Range(0, 4).Select(i => Room.ItemGimmick("TenkeyBtn" + i, "item_apple_s")).ToArray();
 		foreach(var d in dials) d.transform.parent = apple[1].transform;
 		Room.ItemView("item_paper_s");
-		g.Set("Shine", St21Tests.Many<Animation>("Shine", 3)).Set("Item", item).Set("BoxShoesHimo", Room.Gimmick("BoxShoesHimo", "EntranceBoxShoesUp"))
+		g.Set("Shine", Stage.Objs<Animation>("Shine", 3)).Set("Item", item).Set("BoxShoesHimo", Room.Gimmick("BoxShoesHimo", "EntranceBoxShoesUp"))
 			.Set("AppleObj", apple).Set("TenkeyBtn", dials.Select(d => d.GetComponent<SpriteRenderer>()).ToArray())
-			.Set("TenkeySpriteRed", St21Tests.Digits()).Set("TenkeySpriteBlue", St21Tests.Digits()).Set("TenkeySpriteGreen", St21Tests.Digits())
+			.Set("TenkeySpriteRed", Stage.Digits()).Set("TenkeySpriteBlue", Stage.Digits()).Set("TenkeySpriteGreen", Stage.Digits())
 			.Set("AppleOpenObj", Room.ItemGimmick("AppleOpen", "item_st24_box_s")).Set("OpCollider", Room.Obj("OpCollider", null, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>());
 	}
 
 	/// <summary>Intro with the dimmed overlay, then the string on the shoe box.</summary>
 	static void Load()
 	{
-		Assert.Equal(Enumerable.Range(271, 6), St1Tests.Intro<GM_St24>(24, Scene, 276));
+		Assert.Equal(Enumerable.Range(271, 6), Stage.Intro<GM_St24>(24, Scene, 276));
 		Assert.False(Room.Get("OpCollider").activeSelf);
 		Assert.True(Room.ToolB.LeftBtn.GetComponent<Collider2D>().enabled && Room.ToolB.RightBtn.GetComponent<UISprite>().enabled);
 		Room.Tap("EntranceBoxShoes");
@@ -35,42 +35,42 @@ public class St24Tests
 
 	static void Look(int slot, int text) { Room.Slot(slot); Room.Slot(slot); Assert.True(Room.TextShown); Assert.Equal(text, Room.ToolB.OldTextNo); }
 	static void Keys(params int[] code) { for(int k = 0; k < 4; k++) for(int i = 0; i < code[k]; i++) Room.Tap("TenkeyBtn" + k); }
-	static void Cut() { Room.Tap("BoxShoesHimo"); Room.Tap("BoxShoesCover0"); Room.Tap("BoxShoesCover1"); Room.Tap("Item0"); St1Tests.Shown(277, 0); }
-	static void Apple() { Room.Tap("Kashitsuki"); Room.Tap("Item1"); St1Tests.Shown(279, 1); Look(1, 279); Room.Tap("Apple0"); Assert.Equal(280, Room.ToolB.OldTextNo); }
+	static void Cut() { Room.Tap("BoxShoesHimo"); Room.Tap("BoxShoesCover0"); Room.Tap("BoxShoesCover1"); Room.Tap("Item0"); Stage.Shown(277, 0); }
+	static void Apple() { Room.Tap("Kashitsuki"); Room.Tap("Item1"); Stage.Shown(279, 1); Look(1, 279); Room.Tap("Apple0"); Assert.Equal(280, Room.ToolB.OldTextNo); }
 
 	[Fact]
 	public void PenAppleCodeAndBoxGiveTheCV()
 	{
 		Load();
-		St1Tests.Pick(1);
+		Stage.Pick(1);
 		Cut();
 		Room.Tap("PCOpen");
 		Assert.False(Room.Get("Shine2").activeSelf);
-		St1Tests.Shown(278, 2);
+		Stage.Shown(278, 2);
 		Apple();
 		Keys(4, 3, 1, 1);
 		Assert.InRange(Room.ToolB.OldTextNo, 131, 133);
 		Room.Run(0.6f);
 		Room.Tap("Item2");
 		Assert.Equal("item_st24_box_s", Room.ToolT.ItemBox[1].spriteName);
-		St1Tests.Shown(281, 2);
+		Stage.Shown(281, 2);
 		Look(1, 281);
 		Room.Slot(0);
 		Room.Tap("AppleOpen");
 		Assert.False(Room.ToolT.ItemBox[0].enabled);
 		Room.Tap("Item3");
 		Assert.Equal("item_paper_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Shown(283, 7);
+		Stage.Shown(283, 7);
 		Assert.False(Room.ToolT.ItemBox[0].enabled);
-		St1Tests.Shown(284, 6);
-		St1Tests.Clear(24);
+		Stage.Shown(284, 6);
+		Stage.Clear(24);
 	}
 
 	[Fact]
 	public void OnlyTheHeroCutsTheStringAndOnlyTheCodeAndPenOpenTheApple()
 	{
 		Load();
-		St1Tests.Pick(0);
+		Stage.Pick(0);
 		Room.Tap("BoxShoesHimo");
 		Room.Tap("BoxShoesCover0");
 		Assert.True(Room.Get("BoxShoesHimo").activeSelf && Room.Get("BoxShoesCover0").activeSelf);
@@ -91,13 +91,13 @@ public class St24Tests
 		Assert.InRange(Room.ToolB.OldTextNo, 131, 133);
 		Assert.False(Room.Get("AppleDial").activeSelf);
 		Room.Tap("Item2");
-		St1Tests.Shown(281, 2);
+		Stage.Shown(281, 2);
 		Look(1, 281);
 		Room.Tap("AppleOpen");
 		Assert.True(Room.Get("AppleOpen").activeSelf);
 		Room.Slot(0);
 		Room.Tap("AppleOpen");
-		St1Tests.Shown(282, 1);
+		Stage.Shown(282, 1);
 		Look(1, 282);
 		Assert.Empty(EngineHost.Exceptions);
 	}

@@ -27,14 +27,14 @@ public class St25Tests
 		Room.ItemGimmick("MemoTop", memo.name);
 		Room.ItemGimmick("MemoBottom", memo.name);
 		var frame = Room.Obj("HappyFrame").transform;
-		g.Set("Toolbar_TObj", GameObject.FindGameObjectWithTag("Toolbar_T")).Set("Shine", St21Tests.Many<Animation>("Shine", 1))
+		g.Set("Toolbar_TObj", GameObject.FindGameObjectWithTag("Toolbar_T")).Set("Shine", Stage.Objs<Animation>("Shine", 1))
 			.Set("Item", Array.ConvertAll(item, i => i.GetComponent<SpriteRenderer>())).Set("MemoObj", new[] { Room.Obj("MemoObj0", memo), Off("MemoObj1", memo) })
 			.Set("PCBtn", Room.Gimmick("PCBtn", "PCUp")).Set("PCText", R<SpriteRenderer>("PCText"))
 			.Set("TelephoneBase", Room.ItemView("item_sumaho_s")).Set("TelephoneBtn", "0123456789AC".Select(c => Room.ItemGimmick("TelephoneBtn" + c, "item_sumaho_s")).ToArray())
 			.Set("TenkeyBase", Room.View("TenkeyBase")).Set("TenkeyBtn", Enumerable.Range(0, 4).Select(i => Room.Gimmick("TenkeyBtn" + i, "TenkeyBase")).ToArray())
-			.Set("TenkeyNo", St21Tests.Many<SpriteRenderer>("TenkeyNo", 4)).Set("TenkeySprite", St21Tests.Digits())
+			.Set("TenkeyNo", Stage.Objs<SpriteRenderer>("TenkeyNo", 4)).Set("TenkeySprite", Stage.Digits())
 			.Set("ItemSumaho", item[1]).Set("Item1Dummy", Room.Obj("Item1Dummy")).Set("OpCollider", R<SpriteRenderer>("OpCollider")).Set("MAMUp", Off("MAMUp"))
-			.Set("Mao", R<SpriteRenderer>("Mao")).Set("MaoTea", St21Tests.Many<SpriteRenderer>("MaoTea", 2)).Set("Neet", R<SpriteRenderer>("NeetSit"))
+			.Set("Mao", R<SpriteRenderer>("Mao")).Set("MaoTea", Stage.Objs<SpriteRenderer>("MaoTea", 2)).Set("Neet", R<SpriteRenderer>("NeetSit"))
 			.Set("Neetkob", R<SpriteRenderer>("Neetkob")).Set("Game", R<SpriteRenderer>("Game")).Set("Happy", Pic("Happy"))
 			.Set("HappyText", new[] { Room.Obj("HappyText0", frame), Off("HappyText1", frame), Off("HappyText2", frame) })
 			.Set("HappyTitle", Off("HappyTitle")).Set("HappyFrame", frame.gameObject).Set("Bad", Pic("Bad")).Set("BadKob", Pic("BadKob")).Set("BadLogo", Pic("BadLogo")).Set("BadTitle", Pic("BadTitle"));
@@ -43,19 +43,19 @@ public class St25Tests
 	/// <summary>Intro 285..289, the memo behind the post cover (slot 0) and the phone on the TV shelf (slot 1).</summary>
 	static void Load()
 	{
-		Assert.Equal(Enumerable.Range(285, 5), St1Tests.Intro<GM_St25>(25, Scene, 289));
+		Assert.Equal(Enumerable.Range(285, 5), Stage.Intro<GM_St25>(25, Scene, 289));
 		gm = (GM_St25)Room.GM;
 		Assert.False(Room.Get("OpCollider").activeSelf);
 		Assert.True(Room.ToolB.LeftBtn.GetComponent<Collider2D>().enabled && Room.ToolB.RightBtn.GetComponent<UISprite>().enabled);
 		Room.Tap("EntrancePost");
 		Room.Tap("PostCover");
 		Room.Tap("Item0");
-		St1Tests.Shown(290, 2);
+		Stage.Shown(290, 2);
 		Room.Tap("TvShelf");
 		Room.Tap("Item1");
 		Assert.False(Room.Get("Item1Dummy").activeSelf);
-		St1Tests.Shown(292, 0);
-		St1Tests.Shown(293, 3);
+		Stage.Shown(292, 0);
+		Stage.Shown(293, 3);
 	}
 
 	static void Phone(string keys) { Room.Slot(1); Room.Slot(1); foreach(var k in keys) Room.Tap("TelephoneBtn" + k); }
@@ -112,20 +112,20 @@ public class St25Tests
 	{
 		Load();
 		Room.Tap("Neet");
-		St1Tests.Shown(293, 3);
+		Stage.Shown(293, 3);
 		Room.Slot(0);
 		Room.Slot(0);
 		Assert.Equal(290, Room.ToolB.OldTextNo);
 		Room.Tap("MemoBottom");
-		St1Tests.Shown(291, 1);
+		Stage.Shown(291, 1);
 		Room.Slot(0);
 		Room.Slot(0);
-		St1Tests.Shown(291, 1);
+		Stage.Shown(291, 1);
 
 		Phone("9C");
-		St1Tests.Shown(299, 1);
+		Stage.Shown(299, 1);
 		Phone("AAA1232C");
-		St1Tests.Shown(299, 1);
+		Stage.Shown(299, 1);
 		Phone("AAA1231AAA1231C");
 		Dial(5, 7, 2, 8);
 		Assert.Equal(new[] { 301 }.Concat(Enumerable.Range(302, 6)).Concat(Enumerable.Range(321, 9)), Chain(329));

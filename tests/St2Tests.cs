@@ -18,7 +18,7 @@ public class St2Tests
 
 	static void Load()
 	{
-		Assert.Equal(new[] { 116, 117 }, St1Tests.Intro<GM_St2>(2, Scene, 117));
+		Assert.Equal(new[] { 116, 117 }, Stage.Intro<GM_St2>(2, Scene, 117));
 		Assert.True(Room.ToolB.LeftBtn.GetComponent<Collider2D>().enabled && Room.ToolB.LeftBtn.GetComponent<UISprite>().enabled);
 	}
 
@@ -27,20 +27,20 @@ public class St2Tests
 	{
 		Load();
 		Room.Tap("BedBottom");
-		St1Tests.Shown(118, 2);
+		Stage.Shown(118, 2);
 		Room.Tap("BedBottom");
-		St1Tests.Pick(2);
+		Stage.Pick(2);
 		Room.Tap("BedFloor");
 		Assert.False(Room.Get("BedFloor").activeSelf);
 		Room.Tap("Item0");
 		Assert.Equal("item_hokori_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Shown(119, 1);
+		Stage.Shown(119, 1);
 
 		Room.Tap("EntranceBoxShoes");
 		Room.Tap("BoxShoesCover0");
 		Room.Tap("Item1");
 		Assert.False(Room.Get("Item1").activeSelf);
-		St1Tests.Shown(120, 1);
+		Stage.Shown(120, 1);
 
 		Room.Slot(0);
 		Room.Slot(0);
@@ -49,8 +49,8 @@ public class St2Tests
 		Room.Tap("Hokori");
 		Assert.Equal("item_hokoritori_s", Room.ToolT.ItemBox[0].spriteName);
 		Assert.False(Room.ToolT.ItemBox[1].enabled);
-		St1Tests.Shown(121, 0);
-		St1Tests.Clear(2);
+		Stage.Shown(121, 0);
+		Stage.Clear(2);
 	}
 
 	[Fact]
@@ -58,18 +58,18 @@ public class St2Tests
 	{
 		Load();
 		Room.Tap("Neet");
-		St1Tests.Shown(116, 3);
+		Stage.Shown(116, 3);
 		Room.Tap("BedBottom");
 		Room.Tap("Item0");
 		Room.Tap("BedFloor");
 		Assert.True(Room.Get("BedFloor").activeSelf);
-		St1Tests.Pick(0);
+		Stage.Pick(0);
 		Room.Tap("BedFloor");
 		Assert.True(Room.Get("BedFloor").activeSelf);
 		Room.Button(Room.Get("Btn2"), () => Room.UI.ActionSelectBtnPush("Btn2"));
 		Room.Tap("BedFloor");
 		Room.Tap("Item0");
-		St1Tests.Shown(119, 1);
+		Stage.Shown(119, 1);
 		Room.Tap("BedBottom");
 		Assert.False(Room.TextShown);
 
@@ -78,7 +78,7 @@ public class St2Tests
 		Assert.True(Room.Get("Item1").activeSelf);
 		Room.Tap("BoxShoesCover0");
 		Room.Tap("Item1");
-		St1Tests.Shown(120, 1);
+		Stage.Shown(120, 1);
 		Room.Slot(1);
 		Room.Slot(1);
 		Room.Tap("HokoriFeather");

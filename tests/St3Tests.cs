@@ -15,7 +15,7 @@ public class St3Tests
 
 	static void Load()
 	{
-		Assert.Equal(new[] { 122, 123 }, St1Tests.Intro<GM_St3>(3, Scene, 123));
+		Assert.Equal(new[] { 122, 123 }, Stage.Intro<GM_St3>(3, Scene, 123));
 		Assert.True(Room.ToolB.LeftBtn.GetComponent<Collider2D>().enabled && Room.ToolB.LeftBtn.GetComponent<UISprite>().enabled);
 		Room.Tap("EntranceBoxShoes");
 		Assert.Equal(134, Room.ToolB.OldTextNo);
@@ -39,8 +39,8 @@ public class St3Tests
 		Opened();
 		Room.Tap("Item0");
 		Assert.Equal("item_houki_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Shown(124, 1);
-		St1Tests.Clear(3);
+		Stage.Shown(124, 1);
+		Stage.Clear(3);
 	}
 
 	[Fact]
@@ -61,7 +61,7 @@ public class St3Tests
 		Assert.InRange(Room.ToolB.OldTextNo, 131, 133);
 		Room.Dismiss();
 		Room.Tap("Neet");
-		St1Tests.Shown(122, 3);
+		Stage.Shown(122, 3);
 
 		var fan = Room.Get("KankisenFan").transform;
 		Assert.NotEqual(0f, fan.localRotation.eulerAngles.z);

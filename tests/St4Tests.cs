@@ -27,7 +27,7 @@ public class St4Tests
 
 	static void Load()
 	{
-		Assert.Equal(new[] { 135, 136 }, St1Tests.Intro<GM_St4>(4, Scene, 136));
+		Assert.Equal(new[] { 135, 136 }, Stage.Intro<GM_St4>(4, Scene, 136));
 		Assert.True(Room.ToolB.LeftBtn.GetComponent<Collider2D>().enabled && Room.ToolB.LeftBtn.GetComponent<UISprite>().enabled);
 		Room.Tap("EntranceBoxShoes");
 		Assert.Equal(134, Room.ToolB.OldTextNo);
@@ -52,8 +52,8 @@ public class St4Tests
 		Assert.InRange(Room.ToolB.OldTextNo, 131, 133);
 		Room.Tap("Item0");
 		Assert.Equal("item_chiritori_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Shown(140, 2);
-		St1Tests.Clear(4);
+		Stage.Shown(140, 2);
+		Stage.Clear(4);
 	}
 
 	[Fact]
@@ -67,20 +67,20 @@ public class St4Tests
 		Assert.Equal(134, Room.ToolB.OldTextNo);
 		Room.Dismiss();
 		Room.Tap("Neet");
-		St1Tests.Shown(135, 3);
+		Stage.Shown(135, 3);
 
 		Room.Tap("BathMonitor");
 		Room.Tap("MonitorBtn0");
 		Assert.False(Room.Get("MonitorBtn0").GetComponent<Collider2D>().enabled || Room.Get("Shine0").activeSelf);
 		Room.Run(1.1f);
 		Assert.Equal(1f, Room.Get("MonitorHint").GetComponent<SpriteRenderer>().color.a);
-		St1Tests.Shown(137, 2);
+		Stage.Shown(137, 2);
 
 		Room.Tap("BathTab");
 		Room.Tap("BathTabMagic");
-		St1Tests.Shown(138, 0);
+		Stage.Shown(138, 0);
 		Room.Tap("BathTab");
-		St1Tests.Pick(1);
+		Stage.Pick(1);
 		Room.Tap("BathTabMagic");
 		Assert.Equal(1f, Room.Get("BathTabMagic").GetComponent<SpriteRenderer>().color.a);
 		Room.Button(Room.Get("Btn0"), () => Room.UI.ActionSelectBtnPush("Btn0"));
@@ -88,7 +88,7 @@ public class St4Tests
 		Assert.False(Room.Get("BathTabMagic").GetComponent<Collider2D>().enabled);
 		Room.Run(1.1f);
 		Assert.Equal(0f, Room.Get("BathTabMagic").GetComponent<SpriteRenderer>().color.a);
-		St1Tests.Shown(139, 1);
+		Stage.Shown(139, 1);
 		Room.Tap("BathTab");
 		Assert.Equal(139, Room.ToolB.OldTextNo);
 		Assert.Empty(EngineHost.Exceptions);

@@ -22,7 +22,7 @@ public class St5Tests
 
 	static void Load()
 	{
-		Assert.Equal(new[] { 141, 142 }, St1Tests.Intro<GM_St5>(5, Scene, 142));
+		Assert.Equal(new[] { 141, 142 }, Stage.Intro<GM_St5>(5, Scene, 142));
 		Assert.True(Room.ToolB.LeftBtn.GetComponent<Collider2D>().enabled && Room.ToolB.LeftBtn.GetComponent<UISprite>().enabled);
 		Room.Tap("KitchenShelf1");
 		Assert.Equal(134, Room.ToolB.OldTextNo);
@@ -50,8 +50,8 @@ public class St5Tests
 		Room.Tap("KitchenShelf0");
 		Room.Tap("Item0");
 		Assert.Equal("item_baketsu_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Shown(146, 0);
-		St1Tests.Clear(5);
+		Stage.Shown(146, 0);
+		Stage.Clear(5);
 	}
 
 	[Fact]
@@ -72,7 +72,7 @@ public class St5Tests
 		foreach(var (spot, text, chara) in new[] { ("Neet", 141, 3), ("Sofa", 143, 2), ("BedBottom", 144, 0), ("BedChair", 145, 1) })
 		{
 			Room.Tap(spot);
-			St1Tests.Shown(text, chara);
+			Stage.Shown(text, chara);
 		}
 		Assert.Empty(EngineHost.Exceptions);
 	}

@@ -4,34 +4,23 @@ using Xunit;
 
 public class St6Tests
 {
-	internal static T[] Objs<T>(string name, int n, Transform parent = null) where T : Component
-	{
-		return Enumerable.Range(0, n).Select(i => Room.Obj(name + i, parent, typeof(T)).GetComponent<T>()).ToArray();
-	}
-	internal static void Press(string name, int times) { for(int i = 0; i < times; i++) Room.Tap(name); }
-	internal static void Hidden(GameObject item)
-	{
-		var r = item.GetComponent<SpriteRenderer>();
-		r.enabled = r.GetComponent<Collider2D>().enabled = false;
-	}
-	internal static void Said(int from, int to) { Assert.True(Room.TextShown); Assert.InRange(Room.ToolB.OldTextNo, from, to); }
 
 	static void Scene(GM_Base g)
 	{
 		var items = new[] { Room.Gimmick("Item0", "KitchenSlide0Up"), Room.Gimmick("Item1", "EntranceBoxShoesUp") };
-		Hidden(items[1]);
+		Stage.Off(items[1]);
 		Room.ItemGimmick("Zasshi", "item_zasshi_s");
 		Room.ItemView("item_st6_memo_s");
 		var slides = Enumerable.Range(0, 4).Select(i => Room.Obj("DummySlide" + i)).ToArray();
 		foreach(var s in slides) s.SetActive(false);
-		g.Set("Shine", Objs<Animation>("Shine", 1)).Set("Item", items.Select(i => i.GetComponent<SpriteRenderer>()).ToArray())
+		g.Set("Shine", Stage.Objs<Animation>("Shine", 1)).Set("Item", items.Select(i => i.GetComponent<SpriteRenderer>()).ToArray())
 			.Set("DummyZasshi", Room.Obj("DummyZasshi"))
 			.Set("TenkeyBtn", Enumerable.Range(0, 4).Select(i => Room.Gimmick("TenkeyBtn" + i, "EntranceBoxShoesUp")).ToArray())
-			.Set("DummySlide", slides).Set("DummyLogo", Objs<SpriteRenderer>("DummyLogo", 4)).Set("KitchenLogo", Objs<SpriteRenderer>("KitchenLogo", 4))
-			.Set("TenkeyNo", Objs<SpriteRenderer>("TenkeyNo", 4)).Set("TenkeySprite", Enumerable.Range(0, 10).Select(i => new Sprite("no" + i)).ToArray());
+			.Set("DummySlide", slides).Set("DummyLogo", Stage.Objs<SpriteRenderer>("DummyLogo", 4)).Set("KitchenLogo", Stage.Objs<SpriteRenderer>("KitchenLogo", 4))
+			.Set("TenkeyNo", Stage.Objs<SpriteRenderer>("TenkeyNo", 4)).Set("TenkeySprite", Stage.Digits());
 	}
 
-	static void Load() { Assert.Equal(new[] { 147 }, St1Tests.Intro<GM_St6>(6, Scene, 147)); }
+	static void Load() { Assert.Equal(new[] { 147 }, Stage.Intro<GM_St6>(6, Scene, 147)); }
 
 	[Fact]
 	public void HeroCutsTheMagazineAndTheMemoCodeOpensTheShoeBox()
@@ -41,26 +30,26 @@ public class St6Tests
 		Room.Tap("KitchenSlide0");
 		Room.Tap("Item0");
 		Assert.False(Room.Get("DummyZasshi").activeSelf);
-		St1Tests.Shown(148, 1);
+		Stage.Shown(148, 1);
 		Room.Slot(0);
 		Room.Slot(0);
-		St1Tests.Pick(1);
+		Stage.Pick(1);
 		Room.Tap("Zasshi");
 		Assert.Equal("item_st6_memo_s", Room.ToolT.ItemBox[0].spriteName);
-		St1Tests.Shown(149, 2);
+		Stage.Shown(149, 2);
 
 		Room.Tap("EntranceBoxShoes");
-		Press("TenkeyBtn0", 6);
-		Press("TenkeyBtn2", 7);
-		Press("TenkeyBtn3", 2);
+		Stage.Press("TenkeyBtn0", 6);
+		Stage.Press("TenkeyBtn2", 7);
+		Stage.Press("TenkeyBtn3", 2);
 		Assert.Equal("no7", Room.Get("TenkeyNo2").GetComponent<SpriteRenderer>().sprite.name);
-		Said(131, 133);
+		Stage.Said(131, 133);
 		Room.Run(0.6f);
 		Assert.False(Room.Get("TenkeyBtn0").activeSelf || Room.Get("BoxShoesCover1").activeSelf);
 		Room.Tap("Item1");
 		Assert.Equal("item_zoukin_s", Room.ToolT.ItemBox[1].spriteName);
-		St1Tests.Shown(150, 0);
-		St1Tests.Clear(6);
+		Stage.Shown(150, 0);
+		Stage.Clear(6);
 	}
 
 	[Fact]
@@ -68,7 +57,7 @@ public class St6Tests
 	{
 		Load();
 		Room.Tap("Neet");
-		St1Tests.Shown(147, 3);
+		Stage.Shown(147, 3);
 		Room.Tap("KitchenSlide0");
 		Room.Tap("KitchenSlideDoor0");
 		Assert.True(Room.Get("DummySlide0").activeSelf);
@@ -77,26 +66,26 @@ public class St6Tests
 		Assert.False(Room.Get("DummySlide0").activeSelf);
 		Room.Tap("Item0");
 		Room.Tap("Zasshi");
-		St1Tests.Pick(0);
+		Stage.Pick(0);
 		Room.Tap("Zasshi");
 		Assert.Equal("item_zasshi_s", Room.ToolT.ItemBox[0].spriteName);
 		Assert.Equal(148, Room.ToolB.OldTextNo);
 		Room.Dismiss();
 
 		Room.Tap("EntranceBoxShoes");
-		Said(134, 134);
+		Stage.Said(134, 134);
 		Room.Tap("TenkeyBtn1");
-		Press("TenkeyBtn0", 6);
-		Press("TenkeyBtn2", 7);
-		Press("TenkeyBtn3", 2);
+		Stage.Press("TenkeyBtn0", 6);
+		Stage.Press("TenkeyBtn2", 7);
+		Stage.Press("TenkeyBtn3", 2);
 		Assert.Equal(134, Room.ToolB.OldTextNo);
-		Press("TenkeyBtn1", 9);
+		Stage.Press("TenkeyBtn1", 9);
 		Assert.Equal("no0", Room.Get("TenkeyNo1").GetComponent<SpriteRenderer>().sprite.name);
-		Said(131, 133);
+		Stage.Said(131, 133);
 		Room.Run(0.6f);
 		Room.Dismiss();
 		Room.Tap("EntranceBoxShoes");
-		Said(131, 133);
+		Stage.Said(131, 133);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 }

@@ -23,26 +23,26 @@ public class St8Tests
 		var items = new[] { Room.Stage("Item0"), Room.Gimmick("Item1", "ToiletShelf0Up"), Part("Item2", open.transform, true, ev) };
 		items[1].GetComponent<Collider2D>().enabled = false;
 		foreach(var c in new[] { "ToiletShlefCover0", "ToiletShlefCover1" }) Room.Get(c).GetComponent<Collider2D>().enabled = false;
-		g.Set("Shine", St6Tests.Objs<Animation>("Shine", 2)).Set("Item", items.Select(i => i.GetComponent<SpriteRenderer>()).ToArray())
+		g.Set("Shine", Stage.Objs<Animation>("Shine", 2)).Set("Item", items.Select(i => i.GetComponent<SpriteRenderer>()).ToArray())
 			.Set("ItemParasolClose", Part("ParasolClose", park, true, ev)).Set("ItemParasolOpen", Part("ParasolOpen", park, false, ev))
 			.Set("ToiletHimo", Room.Gimmick("ToiletHimo", "ToiletUp").GetComponent<SpriteRenderer>())
 			.Set("TenkeyBox", Room.Get("TenkeyBox")).Set("TenkeyBase", base_).Set("TenkeyBar", bar).Set("TenkeyOpen", open)
 			.Set("TenkeyBtn", Enumerable.Range(0, 4).Select(i => Part("TenkeyBtn" + i, base_.transform, true, ev).GetComponent<SpriteRenderer>()).ToArray());
 		foreach(var c in new[] { "Orange", "Yellow", "Blue", "Pink" })
-			g.Set("TenkeyBar" + c, St6Tests.Objs<SpriteRenderer>(c, 4, bar.transform));
+			g.Set("TenkeyBar" + c, Stage.Objs<SpriteRenderer>(c, 4, bar.transform));
 	}
 
 	static void Box()
 	{
 		Room.Tap("ToiletObj");
-		St1Tests.Pick(1);
+		Stage.Pick(1);
 		Room.Tap("ToiletHimo");
 		Room.Run(1.1f);
 		Room.Dismiss();
 		Room.Tap("ToiletShelf0");
 		Room.Tap("ToiletShlefCover0");
 		Room.Tap("Item1");
-		St1Tests.Shown(169, 0);
+		Stage.Shown(169, 0);
 		Room.Slot(1);
 		Room.Slot(1);
 		Room.Tap("TenkeyBox");
@@ -51,43 +51,43 @@ public class St8Tests
 
 	static void Code()
 	{
-		St6Tests.Press("TenkeyBtn0", 2);
-		St6Tests.Press("TenkeyBtn2", 1);
-		St6Tests.Press("TenkeyBtn3", 4);
+		Stage.Press("TenkeyBtn0", 2);
+		Stage.Press("TenkeyBtn2", 1);
+		Stage.Press("TenkeyBtn3", 4);
 		Assert.Equal(new[] { true, false, false, false }, Enumerable.Range(0, 4).Select(i => Room.Get("Pink" + i).GetComponent<SpriteRenderer>().enabled));
-		St6Tests.Said(162, 164);
+		Stage.Said(162, 164);
 		Room.Run(0.6f);
 	}
 
 	[Fact]
 	public void HeroPullsTheStringAndTheBarCodeOpensTheBox()
 	{
-		Assert.Equal(new[] { 165, 166 }, St1Tests.Intro<GM_St8>(8, Scene, 166));
+		Assert.Equal(new[] { 165, 166 }, Stage.Intro<GM_St8>(8, Scene, 166));
 		Assert.True(Room.ToolB.RightBtn.GetComponent<Collider2D>().enabled);
 		Room.Tap("Item0");
 		Assert.True(Room.View("item_parasol_s").activeSelf);
-		St1Tests.Shown(167, 1);
+		Stage.Shown(167, 1);
 		Box();
 		Code();
 		Room.Tap("Item2");
 		Assert.Equal("item_detergent_s", Room.ToolT.ItemBox[1].spriteName);
-		St1Tests.Shown(170, 1);
-		St1Tests.Clear(8);
+		Stage.Shown(170, 1);
+		Stage.Clear(8);
 	}
 
 	[Fact]
 	public void ParasolTogglesStringNeedsTheHeroAndBoxResetsUntilSolved()
 	{
-		St1Tests.Intro<GM_St8>(8, Scene, 166);
+		Stage.Intro<GM_St8>(8, Scene, 166);
 		Room.Tap("Item0");
 		Room.Tap("ParasolClose");
 		Assert.True(Room.Get("ParasolOpen").activeSelf);
-		St1Tests.Shown(168, 2);
+		Stage.Shown(168, 2);
 		Room.Slot(0);
 		Room.Slot(0);
 		Assert.Equal(168, Room.ToolB.OldTextNo);
 		Room.Tap("ParasolOpen");
-		St1Tests.Shown(167, 1);
+		Stage.Shown(167, 1);
 
 		Room.Tap("ToiletObj");
 		Room.Tap("ToiletHimo");
@@ -102,14 +102,14 @@ public class St8Tests
 		Room.Slot(1);
 		Room.Slot(1);
 		Room.Tap("TenkeyBox");
-		St6Tests.Press("TenkeyBtn0", 1);
-		St6Tests.Press("TenkeyBtn2", 1);
-		St6Tests.Press("TenkeyBtn3", 4);
+		Stage.Press("TenkeyBtn0", 1);
+		Stage.Press("TenkeyBtn2", 1);
+		Stage.Press("TenkeyBtn3", 4);
 		Room.Run(0.6f);
 		Room.Dismiss();
 		Room.Slot(1);
 		Room.Slot(1);
-		St6Tests.Said(162, 164);
+		Stage.Said(162, 164);
 		Assert.True(Room.Get("TenkeyOpen").activeSelf);
 		Assert.Empty(EngineHost.Exceptions);
 	}
