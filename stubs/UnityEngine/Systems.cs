@@ -168,11 +168,19 @@ namespace UnityEngine
 				hit = cs.Select(c => new { c, t = Along(c, o, d) }).Where(x => x.t >= 0 && x.t <= dist).OrderBy(x => x.t).Select(x => x.c).FirstOrDefault();
 			return new RaycastHit2D { collider = hit };
 		}
+		// Where the ray first enters the box, or -1 when it misses it.
 		static float Along(Collider2D c, Vector2 o, Vector2 d)
 		{
-			for(float t = 0; t < 1000; t += 0.01f)
-				if(c.Contains(new Vector2(o.x + d.x * t, o.y + d.y * t))) return t;
-			return -1;
+			Vector2 p = c.transform.position;
+			float enter = 0, leave = float.PositiveInfinity;
+			foreach(var a in new[] { new[] { o.x, d.x, p.x, c.size.x / 2 }, new[] { o.y, d.y, p.y, c.size.y / 2 } })
+			{
+				if(a[1] == 0) { if(Math.Abs(a[0] - a[2]) > a[3]) return -1; continue; }
+				float t1 = (a[2] - a[3] - a[0]) / a[1], t2 = (a[2] + a[3] - a[0]) / a[1];
+				enter = Math.Max(enter, Math.Min(t1, t2));
+				leave = Math.Min(leave, Math.Max(t1, t2));
+			}
+			return enter <= leave ? enter : -1;
 		}
 	}
 
