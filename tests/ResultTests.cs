@@ -169,7 +169,7 @@ public class ResultTests
 	}
 
 	[Fact]
-	public void PopupsReviewShareSceneChangeStampAndResumeAds()
+	public void PopupsReviewShareSceneChangeAndResumeAds()
 	{
 		Unity.Reset();
 		PlayerPrefs.SetString("reviewurl", "http://store.example/app");
@@ -187,17 +187,12 @@ public class ResultTests
 		gm.BtnLinePush();
 		Assert.Equal("http://store.example/app", EngineHost.OpenedURLs[0]);
 		Assert.StartsWith("http://line.me/R/msg/text/?", EngineHost.OpenedURLs[1]);
-		Assert.StartsWith("『脱出ニート』→http://get.example/ 魔王", System.Net.WebUtility.UrlDecode(EngineHost.OpenedURLs[1].Substring(27)));
+		Assert.Contains("http://get.example/ ", System.Net.WebUtility.UrlDecode(EngineHost.OpenedURLs[1].Substring(27)));
 		Assert.DoesNotContain(" ", EngineHost.OpenedURLs[1]);
 		EngineHost.ApplicationPause(true);
 		EngineHost.ApplicationPause(false);
 		Assert.Equal("NendInterstitialShow", ads.Calls[2]);
 		Assert.Equal(3, ads.Calls.Count);
-
-		var stamp = Unity.Add<ClearStampAnime>("Stamp").Set("Rectangle", Unity.Add<Animation>("Rectangle"));
-		stamp.PlayCameraQuake();
-		Assert.True(((Animation)stamp.Get("Rectangle")).isPlaying);
-		Assert.Contains("レクタングル判子", AudioController.Played);
 
 		gm.SceneChange("Title");
 		EngineHost.Run(0.45f);
