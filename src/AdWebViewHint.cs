@@ -45,9 +45,9 @@ public class AdWebViewHint : MonoBehaviour
 
     public void HintView(int StageNo)
     {
-        // A new GameObject is created on every call even when isinit is already true and it goes
-        // unused.
-        webViewObjectHint = (new GameObject("webViewObjectHint")).AddComponent<WebViewObject>();
+        // A new GameObject is created only until a view has been initialised; later calls keep it.
+        if (isinit == false)
+            webViewObjectHint = (new GameObject("webViewObjectHint")).AddComponent<WebViewObject>();
         if (webViewObjectHint != null && isinit == false)
         {
             try

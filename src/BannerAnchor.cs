@@ -36,7 +36,7 @@ public class BannerAnchor : MonoBehaviour {
 	}
 
 	void UpdatePosition(){
-		// TopCenter needs only the main camera; BottomCenter with NGUI also needs the UI camera.
+		// Every point needs the main camera; BottomCenter with NGUI also needs the UI camera.
 		if(point == Point.TopCenter){
 			if(main_camera == null){
 				return;
@@ -48,6 +48,8 @@ public class BannerAnchor : MonoBehaviour {
 			if(ui_camera == null){
 				return;
 			}
+		}else if(main_camera == null){
+			return;
 		}
 		Vector3 _banner;
 		if(point == Point.TopCenter) {

@@ -275,7 +275,7 @@ public class GM_St14 : GM_Base
     GimmicItemName = string.Empty;
 
     // When the powered doll is put away, the view goes back from state 3 to state 2.
-    if (Name == "item_st14_dool_s" && this.doolbatteryflg)
+    if (Name == "item_st14_dool_s" && this.doolbatteryflg && this.DollObj[3].activeSelf)
     {
       this.DollObj[2].SetActive(true);
       this.DollObj[3].SetActive(false);

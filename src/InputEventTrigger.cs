@@ -64,9 +64,8 @@ public class InputEventTrigger : MonoBehaviour
 		// raycast then picks the target.
 		if(target != null)
 		{
-			// Casting straight down from the point returns the first collider on the tap layers
-			// touching that point.
-			var hit = Physics2D.Raycast(curvec, -Vector2.up, Mathf.Infinity, taplayers);
+			// A ray of no length returns only a collider on the tap layers touching that point.
+			var hit = Physics2D.Raycast(curvec, -Vector2.up, 0f, taplayers);
 			if(hit)
 			{
 				// Down is tested first, so a press frame never counts as a move.
@@ -104,7 +103,7 @@ public class InputEventTrigger : MonoBehaviour
 			Collider2D target = Physics2D.OverlapPoint(curvec);
 			if(target != null)
 			{
-				var hit = Physics2D.Raycast(curvec, -Vector2.up, Mathf.Infinity, taplayers);
+				var hit = Physics2D.Raycast(curvec, -Vector2.up, 0f, taplayers);
 				if(hit)
 				{
 					if(touch.phase == TouchPhase.Began)

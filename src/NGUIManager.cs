@@ -330,6 +330,9 @@ public class NGUIManager : Singleton<NGUIManager> {
 		// does not reset them.
 		ActionText.color = new Color(1f, 1f, 1f, 1f);
 		ActionCloseBtn.color = new Color(1f, 1f, 1f, 1f);
+		for(int i=0;i<ActionTexWindow.Length;i++){
+			ActionTexWindow[i].color = new Color(1f, 1f, 1f, 1f);
+		}
 		
 		ActionSelect.SetActive(false);
 		ActionText.gameObject.SetActive(false);
@@ -374,16 +377,16 @@ public class NGUIManager : Singleton<NGUIManager> {
 	public void MenuDisp(){
 		AudioController.Play("ボタン");
 
-		// Which banner to hide depends on whether a close-up is open. MenuUnDisp must mirror this
-		// choice.
-		if(gimmic_up_flg == true || gimmic_item_up_flg == true){
-			Singleton<AdManager>.Instance.BannerHide("アップ画面バナー");
-		}else{
-			Singleton<AdManager>.Instance.BannerHide("下段バナー");
-		}
-		Singleton<AdManager>.Instance.BannerHide("上段バナー");
-		
 		if(Singleton<AdManager>.Instance != null){
+			// Which banner to hide depends on whether a close-up is open. MenuUnDisp must mirror this
+			// choice.
+			if(gimmic_up_flg == true || gimmic_item_up_flg == true){
+				Singleton<AdManager>.Instance.BannerHide("アップ画面バナー");
+			}else{
+				Singleton<AdManager>.Instance.BannerHide("下段バナー");
+			}
+			Singleton<AdManager>.Instance.BannerHide("上段バナー");
+		
 			if(adenable == "adon"){
 				Singleton<AdManager>.Instance.RectangleShow("メニュー");
 			}
@@ -392,14 +395,14 @@ public class NGUIManager : Singleton<NGUIManager> {
 	}
 	public void MenuUnDisp(){
 		AudioController.Play("ボタン");
-		if(gimmic_up_flg == true || gimmic_item_up_flg == true){
-			Singleton<AdManager>.Instance.BannerShow("アップ画面バナー");
-		}else{
-			Singleton<AdManager>.Instance.BannerShow("下段バナー");
-		}
-		Singleton<AdManager>.Instance.BannerShow("上段バナー");
-
 		if(Singleton<AdManager>.Instance != null){
+			if(gimmic_up_flg == true || gimmic_item_up_flg == true){
+				Singleton<AdManager>.Instance.BannerShow("アップ画面バナー");
+			}else{
+				Singleton<AdManager>.Instance.BannerShow("下段バナー");
+			}
+			Singleton<AdManager>.Instance.BannerShow("上段バナー");
+
 			if(adenable == "adon"){
 				Singleton<AdManager>.Instance.RectangleHide("メニュー");
 			}

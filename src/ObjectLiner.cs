@@ -29,14 +29,15 @@ public class ObjectLiner : MonoBehaviour {
 
 	void OnEnable() {
 		this_obj = transform;
-		// A time of zero or less snaps to the target at once and skips the tween.
-		if(time <= 0f) {
-			this_obj.position = target_obj.position;
-			enabled = false;
-			return;
-		}
 		if(completed_event == null) {
 			completed_event = GetComponent<AddEventDelegate>();
+		}
+		// A time of zero or less snaps to the target at once, skips the tween and completes.
+		if(time <= 0f) {
+			this_obj.position = target_obj.position;
+			completed_event.StartEvent();
+			enabled = false;
+			return;
 		}
 		starttime = Time.timeSinceLevelLoad;
 		start = this_obj.position;

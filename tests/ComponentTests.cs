@@ -56,12 +56,13 @@ public class ComponentTests
 		});
 		Assert.Equal("(4.0, 2.0, 0.0)", At(snap));
 		Assert.False(snap.enabled);
+		Assert.Equal(1, counter.hits);
 
 		EngineHost.Step(0.25f);
 		Assert.Equal("(2.0, 1.0, 0.0)", At(curve));
 		EngineHost.Step(0.75f);
 		Assert.Equal("(4.0, 2.0, 0.0)", At(curve));
-		Assert.Equal(1, counter.hits);
+		Assert.Equal(2, counter.hits);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
@@ -179,7 +180,8 @@ public class ComponentTests
 			Unity.Add<GimmicItemGroup>("GimmicItemGroup").tag = "GimmicItemGroup";
 			ui = Unity.Add<NGUIManager>("NGUIManager").Set("ActionSelect", select = Unity.Make("ActionSelect"))
 				.Set("ActionText", text = Unity.Add<UILabel>("ActionText")).Set("ActionCloseBtn", close = Btn<UISprite>("Close"))
-				.Set("ActionIconBox", box = Btn<UISprite>("IconBox")).Set("ActionSelectBtn", new[] { choice = Btn<UI2DSprite>("Btn0") });
+				.Set("ActionIconBox", box = Btn<UISprite>("IconBox")).Set("ActionSelectBtn", new[] { choice = Btn<UI2DSprite>("Btn0") })
+				.Set("ActionTexWindow", new UI2DSprite[0]);
 		});
 		var anime = Unity.Add<ActionSelectAnime>("ActionSelectBtns");
 		foreach(var c in new Component[] { close, box, choice }) c.GetComponent<Collider2D>().enabled = false;

@@ -44,6 +44,13 @@ public class RoomTests
 		EngineHost.Seed(5);
 		var line = Room.UI.GetComponent<NGUI_Text>().Line(n);
 
+		// A piece off the tap layers just above the sofa takes the tap: nothing below it answers.
+		var cover = Unity.Make("Cover", null, typeof(Collider2D));
+		cover.layer = 5;
+		cover.GetComponent<Collider2D>().size = new Vector2(0.02f, 0.02f);
+		cover.transform.position = Room.Get("Sofa").transform.position + new Vector3(0, 0.3f, 0);
+		Room.Tap(cover);
+		Assert.False(Room.TextShown);
 		Room.Tap("Sofa");
 		Assert.True(Room.ToolB.Text.gameObject.activeSelf);
 		Assert.True(Room.ToolB.Chara[n - 66].gameObject.activeSelf);
@@ -234,6 +241,7 @@ public class RoomTests
 		Room.Run(0.5f);
 		anime.SendMessage("SlidOutEnd");
 		Assert.False(Room.Get("ActionSelect").activeSelf || Room.Get("ActionText").activeSelf || Room.UI.ActionCollider.activeSelf);
+		Assert.Equal(1f, Room.Get("ActionTexWindow0").GetComponent<UI2DSprite>().color.a);
 		Assert.True(icon.GetComponent<Collider2D>().enabled);
 		Assert.Empty(EngineHost.Exceptions);
 		Assert.Empty(EngineHost.Errors);
@@ -294,6 +302,10 @@ public class RoomTests
 		Room.Button(Room.Get("MenuCloseBtn"), Room.UI.MenuUnDisp);
 		Assert.False(Room.Get("Menu").activeSelf);
 		Assert.Equal(new[] { "RectangleHide:メニュー", "RectangleShow:メニュー", "BannerShow:下段バナー", "BannerShow:上段バナー", "RectangleHide:メニュー" }, Ads);
+		// Shown a second time, the hint keeps the loaded view.
+		((AdWebViewHint)Room.ToolT.Get("hintview")).HintShow(7);
+		Room.UI.HintDisp();
+		Assert.True(web.visible);
 
 		// Over a close-up the close-up banner goes; ads off: no rectangle and no interstitial.
 		Unity.Reset();

@@ -83,6 +83,10 @@ public class St14Tests
 		Assert.False(Room.ToolT.ItemBox[1].enabled);
 		Assert.Equal("item_st14_dool_s", Room.ToolT.ItemBox[0].spriteName);
 		Assert.True(On("Doll0") && !On("Doll1"));
+		Room.Button(Room.ToolB.UpItemCloseBtn, Room.UI.GimmicItemUnDisp);
+		Assert.False(On("Doll2"));
+		Room.Slot(0);
+		Room.Slot(0);
 		Room.Tap("Doll0");
 		Assert.True(On("Doll2"));
 		Room.Tap("Doll2");
