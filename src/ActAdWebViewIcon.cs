@@ -48,14 +48,14 @@ public class ActAdWebViewIcon : MonoBehaviour {
 		if(GameObject.Find("webViewObjectIcon")==null) {//如果沒有此物件時就創造new
 			Debug.Log("AdWebViewIcon==DispStart");
 			// The query is added to a copy, so the field keeps the bare address for a later call.
-			string UrlIcon = UrlAdWebViewIcon+"?bkcolor=000000&os="+(int)os+"&aid="+AID+"&device="+PlayerPrefs.GetString("Device")+"&iconsize="+size;
+			string url = UrlAdWebViewIcon+"?bkcolor=000000&os="+(int)os+"&aid="+AID+"&device="+PlayerPrefs.GetString("Device")+"&iconsize="+size;
 			
-			Debug.Log("UrlAdWebViewIcon=="+ UrlIcon);
+			Debug.Log("UrlAdWebViewIcon=="+ url);
 			webViewObjectIcon = (new GameObject("webViewObjectIcon")).AddComponent<WebViewObject>();
 			webViewObjectIcon.Init((msg) => {
 				Debug.Log(string.Format("CallFromJS[{0}]", msg));
 			});
-			webViewObjectIcon.LoadURLWithData(UrlIcon);
+			webViewObjectIcon.LoadURLWithData(url);
 			// Margins are distances from each screen edge to the object's bounds; screen y grows
 			// upward, so top is height minus the max y.
 			webViewObjectIcon.SetMargins((int)Camera.main.WorldToScreenPoint(new Vector3( Adobject.GetComponent<Renderer>().bounds.min.x,0,0)).x,

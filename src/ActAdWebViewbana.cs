@@ -47,14 +47,14 @@ public class ActAdWebViewbana : MonoBehaviour {
 		if(GameObject.Find("webViewObjectbana")==null) {//如果沒有此物件時就創造new
 			Debug.Log("AdWebViewbana==DispStart");
 			// Appends to a copy, so the field keeps the bare address for a later call.
-			string Urlbana = UrlAdWebViewbana+"?bkcolor=000000&os="+(int)os+"&aid="+AID+"&device="+PlayerPrefs.GetString("Device")+"&iconsize="+size;
+			string url = UrlAdWebViewbana+"?bkcolor=000000&os="+(int)os+"&aid="+AID+"&device="+PlayerPrefs.GetString("Device")+"&iconsize="+size;
 			
-			Debug.Log("UrlAdWebViewbana=="+ Urlbana);
+			Debug.Log("UrlAdWebViewbana=="+ url);
 			webViewObjectbana = (new GameObject("webViewObjectbana")).AddComponent<WebViewObject>();
 			webViewObjectbana.Init((msg) => {
 				Debug.Log(string.Format("CallFromJS[{0}]", msg));
 			});
-			webViewObjectbana.LoadURLWithData(Urlbana);
+			webViewObjectbana.LoadURLWithData(url);
 			// Each margin is the gap from a screen edge to the object bounds, with top and right
 			// measured back from height and width.
 			webViewObjectbana.SetMargins((int)Camera.main.WorldToScreenPoint(new Vector3( Adobject.GetComponent<Renderer>().bounds.min.x,0,0)).x,
